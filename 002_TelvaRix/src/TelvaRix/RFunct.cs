@@ -1,0 +1,207 @@
+using System;
+using System.Security.Cryptography;
+using System.Windows.Forms;
+using System.Security.AccessControl;
+using Microsoft.Win32;
+using System.Management;
+
+namespace TelvaRix
+{
+    public static class RFunct
+    {
+        internal static string[] ReadSubKeysHKUser(string sid, string subKey)
+        {
+
+            RegistryKey regGroup = Registry.Users;
+
+            RegistryKey key = null;
+
+            try
+            {
+                key = regGroup.OpenSubKey(sid + "\\" + subKey);
+            }
+            catch (Exception ex)
+            {
+
+                return new string[0];
+            }
+
+
+            if (key == null)
+                return new string[0];
+
+            try
+            {
+                return key.GetSubKeyNames();
+            }
+            catch
+            {
+                return new string[0];
+            }
+        }
+
+        public static string[] ReadSubKeys(RegistryKey regGroup, string subKey)
+        {
+
+
+            RegistryKey key = regGroup;
+            RegistryKey surkey = regGroup.OpenSubKey(subKey);
+
+            if (surkey == null)
+                return null;
+            try
+            {
+                return surkey.GetSubKeyNames();
+            }
+            catch
+            {
+                return null;
+            }
+
+        }
+
+        public static string ReadValue(RegistryKey regGroup, string subKey, string keyName)
+        {
+
+            RegistryKey key = regGroup.OpenSubKey(subKey);
+            if (key == null)
+                return null;
+            try
+            {
+                return key.GetValue(keyName).ToString();
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        public static void WriteDWordValue(RegistryKey regGroup, string subKey, string KeyName, Object Value)
+        {
+
+            RegistryKey key = regGroup.CreateSubKey(subKey);
+
+            if (key == null)
+                return;
+            try
+            {
+                key.SetValue(KeyName, Value, RegistryValueKind.DWord);
+                key.Close();
+            }
+            catch
+            {
+            }
+        }
+
+        public static void WriteValue(RegistryKey regGroup, string subKey, string KeyName, Object Value)
+        {
+            RegistryKey key = regGroup.CreateSubKey(subKey);
+
+            if (key == null)
+                return;
+            try
+            {
+                key.SetValue(KeyName, Value);
+                key.Close();
+            }
+            catch
+            {
+            }
+        }
+
+
+        public static void WriteValueUsers(string subKey, string KeyName, Object Value)
+        {
+
+
+            RegistryKey regGroup = Registry.Users;
+            var sids = regGroup.GetSubKeyNames();
+
+            foreach (var sid in sids)
+            {
+                RegistryKey key = null;
+                try
+                {
+                    key = regGroup.CreateSubKey(sid + "\\" + subKey);
+                }
+                catch (Exception ex)
+                {
+
+                    continue;
+                }
+
+                if (key == null)
+                    continue;
+                try
+                {
+                    key.SetValue(KeyName, Value);
+                    key.Close();
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        public static void DeleteSubKeyTree(RegistryKey regGroup, string subKey, string keyName)
+        {
+            try
+            {
+                RegistryKey key = regGroup;
+                RegistryKey surkey = key.OpenSubKey(subKey + "\\" + keyName);
+
+                if (surkey != null)
+                    key.DeleteSubKeyTree(subKey + "\\" + keyName);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public static void DeleteValue(RegistryKey regGroup, string subKey, string keyName)
+        {
+            RegistryKey key = regGroup.OpenSubKey(subKey, true);
+
+            if (key == null)
+                return;
+            try
+            {
+                key.DeleteValue(keyName);
+            }
+            catch
+            {
+            }
+        }
+        internal static string ReadValueHKUser(string sid, string subKey, string keyName)
+        {
+
+            RegistryKey regGroup = Registry.Users;
+
+            RegistryKey user = null;
+
+            try
+            {
+                user = regGroup.OpenSubKey(sid + "\\" + subKey);
+            }
+            catch (Exception ex)
+            {
+
+                return null;
+            }
+
+            if (user == null)
+                return null;
+
+            try
+            {
+                string text = user.GetValue(keyName).ToString();
+                user.Close();
+                return text;
+            }
+            catch
+            {
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace DordeZa
+{
+    public delegate void ElevateandExit();
+
+    public enum BDialogResult
+    {
+        Yes,
+        No,
+        Cancel,
+        Retry
+
+    }
+
+    public delegate bool ShowLTRegistrera();
+}
