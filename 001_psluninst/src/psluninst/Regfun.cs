@@ -259,13 +259,13 @@ namespace psluninst
         private static ArrayList GetUsers()
         {
             ArrayList localUsers = new ArrayList();
+            try
+            {
             SelectQuery Sq =
               new SelectQuery
 
                  ("Win32_UserAccount", "Domain='" +
                Environment.UserDomainName.ToString().Replace("\\", "\\\\").Replace("'", "\\'") + "'");
-            try
-            {
                 ManagementObjectSearcher objOSDetails = new
                    ManagementObjectSearcher(Sq);
                 foreach (ManagementObject objUsers in objOSDetails.Get())

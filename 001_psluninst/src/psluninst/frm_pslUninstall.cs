@@ -149,10 +149,13 @@ namespace psluninst
                         
                         objReg.doAutoCAD(lstrReadLine.Trim().Split('$')[2]);
 
-                        if (Vars.acadList.Count != 0)
+                        foreach (string[] lstrArray in Vars.acadList)
                         {
-                            string[] lstrArray = ((string[])(Vars.acadList[0]));
-                            objReg.doUnInstall(lstrArray[1], lstrArray[2]);
+                            if (string.Equals(lstrArray[2], lstrReadLine.Trim().Split('$')[2], StringComparison.OrdinalIgnoreCase))
+                            {
+                                objReg.doUnInstall(lstrArray[1], lstrArray[2]);
+                                break;
+                            }
                         }
 
                         System.IO.FileInfo fi2 = new System.IO.FileInfo(strCadFolder 
