@@ -1,9 +1,3 @@
-using CADdirektBrand;
-using CADdirektEl;
-using CADdirektElLight;
-using CADdirektELUI;
-using CADdirektSetup;
-using CADdirektVVSLight;
 using Microsoft.Win32;
 using System;
 using System.Collections;

@@ -120,7 +120,7 @@ namespace TelmeNix
             string exportedvalue = RFunct.ReadValue(Registry.CurrentUser, regpath, "Exported");
             // The flag is reset on every run, so it is true only when this run handed the license
             // back.
-            DordeZa.GblVal.set_LicenseExported(false);
+            DordeZa.GblVal.LicenseExported = false;
             // The license is returned only when "Registered" reads "true" in any letter case and
             // "Exported" is missing or empty. An already exported license is never sent twice.
             if (regvalue != null && regvalue != string.Empty)
@@ -137,7 +137,7 @@ namespace TelmeNix
                         }
                         else
                         {
-                            DordeZa.GblVal.set_LicenseExported(true);
+                            DordeZa.GblVal.LicenseExported = true;
                         }
                     }
                 }
@@ -343,7 +343,7 @@ namespace TelmeNix
                 {
                     dispatcher.Invoke((Delegate)(Action)(() =>
                     {
-                        TelvaRix.frmAlertWPF showalert = new TelvaRix.frmAlertWPF();
+                        DordeZa.frmAlertWPF showalert = new DordeZa.frmAlertWPF();
                         showalert.ShowDialog();
                         if (showalert.Result == BDialogResult.Yes)
                         {

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Management;
-using IxdeRoELUI;
 using System.Windows.Threading;
 
 namespace TelmeNix

@@ -53,7 +53,7 @@ namespace TelvaRix
                     // The name is recorded before elevation because the elevated process can run
                     // under a different administrator account, where WindowsIdentity would no
                     // longer give the user who started the program.
-                    System.IO.FileInfo filegrndir2 = new System.IO.FileInfo(DordeZa.Vars.ProgramData + "\\IxdeRo\\IxdeRo EL LT Ver4\\UserName.txt");
+                    System.IO.FileInfo filegrndir2 = new System.IO.FileInfo(Vars.ProgramData + "\\IxdeRo\\IxdeRo EL LT Ver4\\UserName.txt");
                     // File.WriteAllText does not create folders, so the directory must exist
                     // first.
                     if (!filegrndir2.Directory.Exists)
@@ -72,7 +72,7 @@ namespace TelvaRix
                 Environment.Exit(0);
             }
             CheckAlreadyInstalled();
-            if (DordeZa.Vars.showlicterms)
+            if (Vars.showlicterms)
             {
                 MainWindow = new MainWindow();
 
@@ -124,13 +124,13 @@ namespace TelvaRix
         private void CheckAlreadyInstalled()
         {
             // Both flags are reset first so that each call decides from scratch.
-            DordeZa.Vars.isElevated = false;
-            DordeZa.Vars.showlicterms = false;
+            Vars.isElevated = false;
+            Vars.showlicterms = false;
             try
             {
                 WindowsIdentity identity = WindowsIdentity.GetCurrent();
                 WindowsPrincipal principal = new WindowsPrincipal(identity);
-                DordeZa.Vars.isElevated = principal.IsInRole(WindowsBuiltInRole.Administrator);
+                Vars.isElevated = principal.IsInRole(WindowsBuiltInRole.Administrator);
             }
             catch (Exception exc)
             {
@@ -143,7 +143,7 @@ namespace TelvaRix
             {
                 // Looks up SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\ followed by the
                 // current version name, and reads its UnstLogPath value.
-                key3 = RFunct.ReadValue(Microsoft.Win32.Registry.LocalMachine, key2 + "\\" + DordeZa.Vars.vvsdirektVersion, "UnstLogPath");
+                key3 = RFunct.ReadValue(Microsoft.Win32.Registry.LocalMachine, key2 + "\\" + Vars.vvsdirektVersion, "UnstLogPath");
             }
             catch (Exception exc)
             {
@@ -152,14 +152,14 @@ namespace TelvaRix
 
             if (key3 == null)
             {
-                for (int i = 0; i < DordeZa.Vars.vvsdirektVersionPrevious.Length; i++)
+                for (int i = 0; i < Vars.vvsdirektVersionPrevious.Length; i++)
                 {
                     try
                     {
                         // Example: if the current entry is missing but vvsdirektVersionPrevious[1]
                         // has UnstLogPath, the loop stops at i = 1 and the product counts as
                         // installed.
-                        key3 = RFunct.ReadValue(Microsoft.Win32.Registry.LocalMachine, key2 + "\\" + DordeZa.Vars.vvsdirektVersionPrevious[i], "UnstLogPath");
+                        key3 = RFunct.ReadValue(Microsoft.Win32.Registry.LocalMachine, key2 + "\\" + Vars.vvsdirektVersionPrevious[i], "UnstLogPath");
                         if (key3 != null)
                         {
                             break;
@@ -181,9 +181,9 @@ namespace TelvaRix
             {
                 // Only an elevated process that found no install entry opens the first-time
                 // MainWindow. Every other case opens UnInstallWindow.
-                if (DordeZa.Vars.isElevated && !alreadyInstalled)
+                if (Vars.isElevated && !alreadyInstalled)
                 {
-                    DordeZa.Vars.showlicterms = true;
+                    Vars.showlicterms = true;
                 }
             }
             catch (Exception exc)

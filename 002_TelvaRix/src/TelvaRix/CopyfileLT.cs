@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Win32;
-using AutoCADAddInManager;
 using System.IO;
 using System.Reflection;
 using System.Diagnostics;
@@ -1919,7 +1918,7 @@ namespace TelvaRix
             {
 
                 DirectoryInfo a = new DirectoryInfo(Vars.IxdeRopath);
-                DordeZa.GblVal.set_AppPath(Vars.IxdeRopath);
+                DordeZa.GblVal.AppPath = Vars.IxdeRopath;
                 TelvaRix.Class.LogBL.WriteLog(@"writing registry info Software\microsoft\windows\currentversion\uninstall\");
 
                 for (int i = 0; i < Vars.vvsdirektVersionPrevious.Length; i++)
@@ -1953,7 +1952,7 @@ namespace TelvaRix
                 RFunct.WriteValueUsers(Vars.HKEY_CURRENT_USER_SETTINGS, "CADProgram", Vars.InstalledProductName);
 
                 string currentUserdate = RFunct.ReadValue(Microsoft.Win32.Registry.CurrentUser, Vars.HKEY_CURRENT_USER_SETTINGS, "Install");
-                GblVal.set_CADProductNameToInstall(Vars.InstalledProductName);
+                GblVal.CADProductNameToInstall = Vars.InstalledProductName;
                 if (pk == null || currentUserdate == null)
                 {
                     if (File.Exists(Vars.IxdeRopath + "\\" + Vars.vvsfilename + ".sys"))

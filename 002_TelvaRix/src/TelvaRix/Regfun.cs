@@ -242,6 +242,9 @@ namespace TelvaRix
                     // Each sub-key is one installed product. Only sub-keys with both a product
                     // name and a location become rows.
                     var productVersion = curKey + @"\" + row1; // hklm version kay
+                    // In Install mode every release key is cut back to the same parent, so the
+                    // parent is listed once per release; a product already listed is skipped.
+                    if (Vars.acadList.Cast<string[]>().Any(r => r[2] == productVersion)) continue;
                     string prodName;
                     string progPath;
                     if (!productVersion.ToLower().Contains("progecad"))

@@ -468,6 +468,7 @@ namespace TelvaRix
                     lblregisterColumn.Width = new GridLength(425);
                     gridExtendLic1.Visibility = System.Windows.Visibility.Visible;
                     btn_uninstall.Click -= new RoutedEventHandler(btn_uninstall_Click);
+                    btn_uninstall.Click -= new RoutedEventHandler(btn_Uninstall_transfer_Click);
                     btn_uninstall.Click += new RoutedEventHandler(btn_Uninstall_transfer_Click);
                 }
                 else
@@ -492,6 +493,7 @@ namespace TelvaRix
                     }
 
                     btn_uninstall.Click -= new RoutedEventHandler(btn_Uninstall_transfer_Click);
+                    btn_uninstall.Click -= new RoutedEventHandler(btn_uninstall_Click);
                     btn_uninstall.Click += new RoutedEventHandler(btn_uninstall_Click);
                 }
 
@@ -626,6 +628,7 @@ namespace TelvaRix
                 System.Windows.Forms.MessageBox.Show("Innan avinstallation av " + Vars.vvscaption + " kan utföras måste " + ixderoprogram + " stängas.");
                 Environment.Exit(0);
             }
+            TelmeNix.GblVal.IsCADClosed = true;
         }
 
         private void CheckFilesIsInOpen()
@@ -680,7 +683,7 @@ namespace TelvaRix
                 }
 
             }
-
+            TelmeNix.GblVal.IsFilesClosed = true;
         }
 
         private void callbackCleanup(IAsyncResult ar)

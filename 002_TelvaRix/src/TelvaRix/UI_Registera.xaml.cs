@@ -92,7 +92,7 @@ namespace TelvaRix
 
             // The settings file is updated only when it deserialises; if it returns null, just the
             // registry gets the details.
-            DordeZa.IxdeRoRegistry cadreg = DordeZa.GblVal.DeserialiseObject<DordeZa.IxdeRoRegistry>(DordeZa.GblVal.get_sysfilename());
+            DordeZa.IxdeRoRegistry cadreg = DordeZa.GblVal.DeserialiseObject<DordeZa.IxdeRoRegistry>(DordeZa.GblVal.sysfilename);
             if (cadreg != null)
             {
                 cadreg.UserName = txtUserName.Text.Trim(); 
@@ -105,7 +105,7 @@ namespace TelvaRix
                 cadreg.CADProgram = txtProductName.Text.Trim();
                 cadreg.Password = string.Empty; 
                 cadreg.WindowsUserName = Environment.UserDomainName + "\\" + Environment.UserName;
-                DordeZa.GblVal.SerialiseObject<DordeZa.IxdeRoRegistry>(cadreg, DordeZa.GblVal.get_sysfilename());
+                DordeZa.GblVal.SerialiseObject<DordeZa.IxdeRoRegistry>(cadreg, DordeZa.GblVal.sysfilename);
             }
 
             DordeZa.GetLicenseBL ws = new DordeZa.GetLicenseBL();
@@ -208,7 +208,7 @@ namespace TelvaRix
                     btnRegister.Content = DordeZa.GblVal.brandcatpion + " är registrerad";
 
 
-                    DordeZa.IxdeRoRegistry cadreg = DordeZa.GblVal.DeserialiseObject<DordeZa.IxdeRoRegistry>(DordeZa.GblVal.get_sysfilename());
+                    DordeZa.IxdeRoRegistry cadreg = DordeZa.GblVal.DeserialiseObject<DordeZa.IxdeRoRegistry>(DordeZa.GblVal.sysfilename);
                     if (cadreg != null)
                     {
                         cadreg.Password = pass; 
@@ -219,7 +219,7 @@ namespace TelvaRix
                         cadreg.Address = txtAddress.Text;
                         cadreg.Registered = "true";
                         cadreg.WindowsUserName = Environment.UserDomainName + "\\" + Environment.UserName;
-                        DordeZa.GblVal.SerialiseObject<DordeZa.IxdeRoRegistry>(cadreg, DordeZa.GblVal.get_sysfilename());
+                        DordeZa.GblVal.SerialiseObject<DordeZa.IxdeRoRegistry>(cadreg, DordeZa.GblVal.sysfilename);
                 }
                 }
                 return true;
@@ -265,7 +265,7 @@ namespace TelvaRix
                 key.SetValue("CADProgram", txtProductName.Text);
                 key.SetValue("Password", string.Empty);
 
-                DordeZa.IxdeRoRegistry cadreg = DordeZa.GblVal.DeserialiseObject<DordeZa.IxdeRoRegistry>(DordeZa.GblVal.get_sysfilename());
+                DordeZa.IxdeRoRegistry cadreg = DordeZa.GblVal.DeserialiseObject<DordeZa.IxdeRoRegistry>(DordeZa.GblVal.sysfilename);
                 if (cadreg != null)
                 {
                     cadreg.UserName = txtUserName.Text.Trim(); 
@@ -278,7 +278,7 @@ namespace TelvaRix
                     cadreg.CADProgram = txtProductName.Text.Trim();
                     cadreg.Password  = string.Empty;
                     cadreg.WindowsUserName = Environment.UserDomainName + "\\" + Environment.UserName;
-                    DordeZa.GblVal.SerialiseObject<DordeZa.IxdeRoRegistry>(cadreg, DordeZa.GblVal.get_sysfilename());
+                    DordeZa.GblVal.SerialiseObject<DordeZa.IxdeRoRegistry>(cadreg, DordeZa.GblVal.sysfilename);
                 }
 
                 // Clipboard.SetText can throw when another process holds the clipboard; the error
@@ -386,7 +386,7 @@ namespace TelvaRix
             key.SetValue("CADProgram", txtProductName.Text.Trim());
             key.SetValue("Password", string.Empty);
 
-            DordeZa.IxdeRoRegistry cadreg = DordeZa.GblVal.DeserialiseObject<DordeZa.IxdeRoRegistry>(DordeZa.GblVal.get_sysfilename());
+            DordeZa.IxdeRoRegistry cadreg = DordeZa.GblVal.DeserialiseObject<DordeZa.IxdeRoRegistry>(DordeZa.GblVal.sysfilename);
             if (cadreg != null)
             {
                 cadreg.UserName = txtUserName.Text.Trim(); 
@@ -399,7 +399,7 @@ namespace TelvaRix
                 cadreg.CADProgram = txtProductName.Text.Trim();
                 cadreg.Password = string.Empty;
                 cadreg.WindowsUserName = Environment.UserDomainName + "\\" + Environment.UserName;
-                DordeZa.GblVal.SerialiseObject<DordeZa.IxdeRoRegistry>(cadreg, DordeZa.GblVal.get_sysfilename());
+                DordeZa.GblVal.SerialiseObject<DordeZa.IxdeRoRegistry>(cadreg, DordeZa.GblVal.sysfilename);
             }
 
 
@@ -445,14 +445,14 @@ namespace TelvaRix
                 cadreg.CADProgram = txtProductName.Text.Trim();
                 cadreg.Password = string.Empty;
                 cadreg.WindowsUserName = Environment.UserDomainName + "\\" + Environment.UserName;
-                DordeZa.GblVal.SerialiseObject<DordeZa.IxdeRoRegistry>(cadreg, DordeZa.GblVal.get_sysfilename());
+                DordeZa.GblVal.SerialiseObject<DordeZa.IxdeRoRegistry>(cadreg, DordeZa.GblVal.sysfilename);
             }
             DordeZa.BrandLicense BrandLicense = new DordeZa.BrandLicense();
             // These identifiers are needed by every register path and the clipboard text, so this
             // must run before the button is used.
             txtmacaddress = BrandLicense.GetMACAddress();
             txthardwareserial = BrandLicense.GetHardDiskSerial();
-            txtProductName.Text = DordeZa.GblVal.get_CADProductNameToInstall();
+            txtProductName.Text = DordeZa.GblVal.CADProductNameToInstall;
 
             string productcode = Vars.HKEY_CURRENT_USER_SETTINGS;
             DordeZa.Secure sec = new DordeZa.Secure();

@@ -67,7 +67,7 @@ namespace TelvaRix
         /// </summary>
         private void btnNo_Click(object sender, RoutedEventArgs e)
         {
-            UI_Installed UIMain = UI_Installed.getInstance();
+            UnInstallWindow UIMain = UnInstallWindow.getInstance();
             UI_UnInstallProgress UII = new UI_UnInstallProgress();
             UIMain.gridMain.Children.Add(UII);
             UII.SetValue(Grid.RowProperty, 0);

@@ -16,7 +16,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 
-using JarrettVance.Updater;
 
 namespace TelvaRix
 {
@@ -156,14 +155,16 @@ namespace TelvaRix
             {
                 System.Windows.Forms.MessageBox.Show("Error: Saknar installations LOG fil. Avisntallation misslyckades", Vars.vvsdirektVersion, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 Vars.UnInstallResult = false;
-                Close();
+                dispatcher.Invoke(new Action(Close));
+                return false;
             }
             FileInfo fanew = new FileInfo(RunStatement);
             if (!fanew.Exists)
             {
                 System.Windows.Forms.MessageBox.Show("Saknar installations LOG fil. Några filer kunde inte avinstalleras.", Vars.vvsdirektVersion, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 Vars.UnInstallResult = false;
-                Close();
+                dispatcher.Invoke(new Action(Close));
+                return false;
             }
 
             #endregion
@@ -191,14 +192,14 @@ namespace TelvaRix
                     }
                     catch (Exception ex)
                     {
-                        EnvironmentExit("Error: Några filer har blivit modifierade eller raderade.");
+                        dispatcher.Invoke(new Action(() => EnvironmentExit("Error: Några filer har blivit modifierade eller raderade.")));
                         return false;
                     }
                 }
             }
             if (!f1.Exists)
             {
-                EnvironmentExit("Error: Några filer har blivit modifierade eller raderade.");
+                dispatcher.Invoke(new Action(() => EnvironmentExit("Error: Några filer har blivit modifierade eller raderade.")));
                 return false;
             }
 
@@ -317,7 +318,7 @@ namespace TelvaRix
                         System.Windows.Forms.MessageBox.Show("Innan avinstallation av " + Vars.vvscaption + " kan utföras måste " + InstalledproductName + " stängas.");
                         Vars.UnInstallResult = false;
 
-                        Close();
+                        dispatcher.Invoke(new Action(Close));
                         break;
                     }
                     catch (System.UnauthorizedAccessException ex)
@@ -325,14 +326,14 @@ namespace TelvaRix
                         System.Windows.Forms.MessageBox.Show("Innan avinstallation av " + Vars.vvscaption + " kan utföras måste " + InstalledproductName + " stängas.");
                         Vars.UnInstallResult = false;
 
-                        Close();
+                        dispatcher.Invoke(new Action(Close));
                         return false;
                     }
                     catch (Exception ex)
                     {
                         System.Windows.Forms.MessageBox.Show("Error : " + ex.Message, Vars.vvsdirektVersion, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                         Vars.UnInstallResult = false;
-                        Close();
+                        dispatcher.Invoke(new Action(Close));
                         return false;
                     }
                 }
@@ -402,7 +403,7 @@ namespace TelvaRix
                         System.Windows.Forms.MessageBox.Show("Innan avinstallation av " + Vars.vvscaption + " kan utföras måste " + InstalledproductName + " stängas.");
                         Vars.UnInstallResult = false;
 
-                        Close();
+                        dispatcher.Invoke(new Action(Close));
                         break;
                     }
                     catch (System.UnauthorizedAccessException ex)
@@ -410,14 +411,14 @@ namespace TelvaRix
                         System.Windows.Forms.MessageBox.Show("Innan avinstallation av " + Vars.vvscaption + " kan utföras måste " + InstalledproductName + " stängas.");
                         Vars.UnInstallResult = false;
 
-                        Close();
+                        dispatcher.Invoke(new Action(Close));
                         return false;
                     }
                     catch (Exception ex)
                     {
                         System.Windows.Forms.MessageBox.Show("Error : " + ex.Message, Vars.vvsdirektVersion, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                         Vars.UnInstallResult = false;
-                        Close();
+                        dispatcher.Invoke(new Action(Close));
                         return false;
                     }
                 }
@@ -560,7 +561,7 @@ namespace TelvaRix
             {
                 System.Windows.Forms.MessageBox.Show("Error : " + ex.Message, Vars.vvsdirektVersion, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 Vars.UnInstallResult = false;
-                Close();
+                dispatcher.Invoke(new Action(Close));
             }
             #endregion
 

@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Input;
 using System.Reflection;
-using IxdeRoActivate;
-using TelmeNix;
 using System.ComponentModel;
 using System.Threading;
 using System.Xml;
@@ -14,12 +12,8 @@ using DordeZa;
 using System.IO;
 using Microsoft.Win32;
 using System.Diagnostics;
-using IxdeRoUI;
 using System.Runtime.Remoting.Messaging;
-using IxdeRoBL;
 using System.Windows.Threading;
-using ELdirektUpdater;
-using ELdirektUI.Class;
 using System.Net.NetworkInformation;
 using System.Text;
 using System.Management;
@@ -69,7 +63,7 @@ namespace TelvaRix
             if (System.IO.File.Exists(filepath))
             {
                 // Loading from a byte array keeps no file handle open on the installed exe.
-                byte[] bytes = loadFile(filepath);
+                byte[] bytes = LoadAssembly.loadFile(filepath);
                 System.Reflection.Assembly returnasm = currentDomain.Load(bytes, null);
                 // eiutility.dll is loaded next to the UI assembly so its dependency can be
                 // resolved in this domain.

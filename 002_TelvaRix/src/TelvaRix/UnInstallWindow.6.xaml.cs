@@ -187,7 +187,7 @@ namespace TelvaRix
             lblgridUpdateFailed = new Label();
             lblUpdateFailed = new TextBlock();
             UpdatedSetupDownloadLink = new Button();
-            UpdatedSetupDownloadLink.Click += UpdatedSetupDownloadLink_Click;
+            UpdatedSetupDownloadLink.Click += downloadlink_Click;
             lblUpdateFailed1 = new TextBlock();
             gridUpdateFailed.Children.Add(lblgridUpdateFailed);
             gridUpdateFailed.Children.Add(lblUpdateFailed);
@@ -265,7 +265,7 @@ namespace TelvaRix
             stackPanelextenlic.Children.Add(lblExtendLicense);
             stackPanelextenlic.Children.Add(lbl_ExtendLicProgress);
             stackPanelextenlic.Children.Add(progressBarExtendLic);
-            stackPanelextenlic.Children.Add(LicenseExtendLabel);
+            gridextendlicprogress.Children.Add(LicenseExtendLabel);
             gridUnInstall.Children.Add(gridextendlicprogress);
 
             speedtestprogress = new StackPanel();
@@ -336,9 +336,10 @@ namespace TelvaRix
             lblRadioButtons.Children.Add(radioOtherComputerNoInternet);
             BtnMore = new Button();
             BtnMore.Click += BtnMore_Click;
-            lbl_lictransfer.Children.Add(lblRadioButtons);
+            lbl_lictransfer.Children.Add(new TextBlock { Text = "Flytta licens till denna eller annan dator" });
             lbl_lictransfer.Children.Add(BtnMore);
             gridUnInstall.Children.Add(lbl_lictransfer);
+            gridUnInstall.Children.Add(lblRadioButtons);
 
             lbl_repair = new Label();
             FinishTransferRepair = new Button();
@@ -357,6 +358,18 @@ namespace TelvaRix
             gridUnInstall.Children.Add(lblCheckForUpdates);
             gridUnInstall.Children.Add(FinishUpdates);
             gridUnInstall.Children.Add(OpenIxdeRoELLTUpdates);
+
+            // rows RowIndex selects: 0 register/extend, 1 licence transfer, 2 repair, 3 updates, 4 uninstall
+            for (int row = 0; row < 5; row++)
+                gridUnInstall.RowDefinitions.Add(new RowDefinition());
+            foreach (UIElement e in new UIElement[] { lbl_lictransfer, lblRadioButtons })
+                Grid.SetRow(e, 1);
+            foreach (UIElement e in new UIElement[] { lbl_repair, FinishTransferRepair, OpenIxdeRoELLTRepair })
+                Grid.SetRow(e, 2);
+            foreach (UIElement e in new UIElement[] { lblCheckForUpdates, FinishUpdates, OpenIxdeRoELLTUpdates })
+                Grid.SetRow(e, 3);
+            foreach (UIElement e in new UIElement[] { gridOpenIxdeRoApp, griduninstall, griduninstallprogress })
+                Grid.SetRow(e, 4);
             layoutRoot.Children.Add(alluninstallbuttons);
 
             // updater
@@ -442,6 +455,56 @@ namespace TelvaRix
             lbl_Header = new Label();
             gridRegistera.Children.Add(lbl_Header);
             layoutRoot.Children.Add(gridRegistera);
+
+            // start state: the panels the handlers show later start hidden
+            foreach (UIElement e in new UIElement[] { parentgridLogin, parentgridUpdateFailed, parentgridTransferLic, gridextendlicprogress, LicenseExtendLabel, speedtestprogress,
+                lblUninstallRadioButtons, griduninstall, griduninstallprogress, lblRadioButtons, FinishTransferRepair, OpenIxdeRoELLTRepair, FinishUpdates, OpenIxdeRoELLTUpdates,
+                parentUpdater, gridUpdating, gridcheckforupdate, gridRegistera })
+                e.Visibility = Visibility.Hidden;
+
+            // the header, menu and footer keep to their edge, so their stretched buttons and labels
+            // do not lie over the dashboard and take its clicks
+            grid_Top.VerticalAlignment = VerticalAlignment.Top;
+            btn_Exit.HorizontalAlignment = HorizontalAlignment.Right;
+            menuPanel.HorizontalAlignment = HorizontalAlignment.Left;
+            grid_Buttons.VerticalAlignment = VerticalAlignment.Bottom;
+
+            // captions the code does not set itself
+            loginbutton.Content = "Logga in";
+            lblgridUpdateFailed.Content = "Uppdatering";
+            btn_transfer_lic.Content = "Exportera licens";
+            FinishTransfer.Content = FinishTransferRepair.Content = FinishUpdates.Content = "Avsluta";
+            OpenIxdeRoELLTRepair.Content = OpenIxdeRoELLTUpdates.Content = "Starta IxdeRo EL LT";
+            btnSaveFinishTransfer.Content = "Skapa returfil för licens";
+            btn_ExtendLic.Content = lblExtendLicense.Content = "Förläng licensperiod";
+            lbl_extend.Text = "Förläng licensperioden";
+            LicenseExtendLabelClose.Content = "Stäng";
+            lbl_uninstall.Content = "Avinstallera IxdeRo EL LT";
+            btn_startapp.Content = "Starta";
+            lbl_startapp.Content = "Starta IxdeRo EL LT";
+            radioUninstallthisComputer.Content = "Avinstallera från denna dator";
+            radioUninstallOtherComputer.Content = "Avinstallera och flytta licens till annan dator";
+            lbl_Status2.Content = "Vill ni fortsätta?";
+            btn_yes.Content = btn_update_yes.Content = "Ja";
+            btn_no.Content = btn_update_no.Content = "Nej";
+            lblUninstall.Content = "Avinstallerar";
+            radiothisComputer.Content = "Flytta licens till denna dator";
+            radioOtherComputer.Content = "Flytta licens till annan dator";
+            radioOtherComputerNoInternet.Content = "Flytta licens till annan dator utan internet";
+            BtnMore.Content = "Mer information";
+            lbl_repair.Content = "Reparera installationen av IxdeRo EL LT";
+            lblCheckForUpdates.Content = "Sök efter uppdateringar av IxdeRo EL LT";
+            lblTitle.Content = "Uppdaterar IxdeRo EL LT";
+            lbyesno.Content = "Vill ni uppdatera nu?";
+            btn_registered.Content = "Registrerad";
+            btn_register.Content = "Registrera";
+            btn_transfer.Content = "Flytta licens";
+            btn_repair.Content = "Reparera";
+            btn_check_updates.Content = "Sök uppdateringar";
+            btn_uninstall.Content = "Avinstallera";
+            hyperlink.Inlines.Add("www.vendor.example");
+            btn_Exit.Content = "X";
+            lbl_main.Content = "IxdeRo EL LT";
         }
 
         #endregion

@@ -208,7 +208,7 @@ namespace TelvaRix
             }
             else
             {
-                UI_Installed uiinstalled = UI_Installed.getInstance();
+                UnInstallWindow uiinstalled = UnInstallWindow.getInstance();
                 UI_UnInstallProgress uiprogress = new UI_UnInstallProgress();
                 // The progress view is placed in row 0, column 1 of the installed page's main
                 // grid. This dialog stays in place.

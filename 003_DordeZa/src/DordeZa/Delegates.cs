@@ -7,7 +7,8 @@ namespace DordeZa
         Yes,
         No,
         Cancel,
-        Retry
+        Retry,
+        Ignore
 
     }
 

@@ -132,11 +132,12 @@ namespace DordeZa
 
             GblVal.SlowSpeedCutOff = "60000";
 
-            bool finished = sec.Algorithm(sec.GetPassword(registryloc), registryloc, showltreg);
+            bool finished = sec.Algorithm(sec.GetPassword(registryloc), registryloc);
 
             return finished;
         }
 
+#if TRANSFER_ALGORITHM // Secure.TransferAlgorithm is in no version of Secure here; nothing calls this
         // for lt only
         public bool TranslateLicense(string OldCADProductName, string NewCADProductName, string filename)
         {
@@ -150,6 +151,7 @@ namespace DordeZa
 
             return finished;
         }
+#endif
 
         public void DeSerialise(string filename)
         {

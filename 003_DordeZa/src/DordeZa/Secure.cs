@@ -1,8 +1,5 @@
 using Microsoft.Win32;
 using System;
-using Lanvavio.eldirektUI;
-using Lanvavio.eldirektUI.Classes;
-using ELdirektUI.WPF;
 using System.Linq;
 using System.Text;
 using System.Xml;
@@ -12,7 +9,7 @@ using System.Diagnostics;
 
 namespace DordeZa
 {
-    class Secure
+    public class Secure
     {
         public string globalPath;
 
@@ -439,7 +436,7 @@ namespace DordeZa
                                 DateTime expiryDate = dt_registered.AddDays(Convert.ToDouble(GblVal.IxdeRoReg.TotalDays));
                                 GblVal.ExpiryDate = expiryDate.ToString("yyyy-MM-dd");
                                 System.Windows.Forms.MessageBox.Show("Licensens giltighetstid har uppdaterats.\nNytt Exp. Datum : " + GblVal.ExpiryDate, GblVal.productcaption + " Förläng licenstid", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
-                                System.TimeSpan left30 = System.DateTime.Now.Subtract(expiryDate);
+                                System.TimeSpan left30 = expiryDate.Subtract(System.DateTime.Now);
                                 if (left30.TotalDays > 0)
                                 {
                                     return true;

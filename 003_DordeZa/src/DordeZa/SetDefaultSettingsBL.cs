@@ -5,8 +5,6 @@ namespace DordeZa
 {
     using DordeZa;
     using iutility;
-    using Lanvavio.eldirektUI;
-    using Lanvavio.eldirektUI.Classes;
 
     public class SetDefaultSettingsBL
     {

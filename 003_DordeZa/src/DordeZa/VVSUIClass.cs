@@ -211,7 +211,7 @@ namespace DordeZa
         /// Copies values from key abc in the hive of the user logged on at the console into the
         /// process user's key abc, which matters when the two accounts differ. WMI's
         /// Win32_ComputerSystem.UserName gives that user as DOMAIN\name. NTAccount.Translate turns
-        /// it into a SID, which names the user's hive under HKEY_USERS. For each subkey name under
+        /// it into a SID, which names the user's hive under HKEY_USERS. For each value name under
         /// that key, the loop reads the value of the same name with RFunct.ReadValueHKUser and
         /// writes it to HKEY_CURRENT_USER. The method always returns true.
         /// </summary>
@@ -232,7 +232,7 @@ namespace DordeZa
                 regKey = hkeylocalMachine.OpenSubKey(strSID + "\\" + abc);
             }
             catch (Exception) { }
-            string[] regKeyNames = regKey.GetSubKeyNames();
+            string[] regKeyNames = regKey.GetValueNames();
             foreach (string name in regKeyNames)
             {
                 string _keyName = name;
@@ -1966,7 +1966,7 @@ namespace DordeZa
                     GblVal.SliderCompleted = true;
                     try
                     {
-                        GblVal.sliderThread.Abort();
+                        GblVal.sliderThread?.Abort();
                     }
                     catch (ThreadAbortException)
                     {

@@ -160,10 +160,19 @@ namespace DordeZa
             // context for the device-capability queries.
             Graphics g = Graphics.FromHwnd(IntPtr.Zero);
             IntPtr desktop = g.GetHdc();
+            try
+            {
             int LogicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.VERTRES);
             // Builds "<first value> x <second value>". Note that the first value comes from the
             // `HORSIZE` index and the second from `VERTRES`.
             return GetDeviceCaps(desktop, (int)DeviceCap.HORSIZE).ToString()+ " x "+LogicalScreenHeight.ToString();
+            }
+            finally
+            {
+                // The device context is handed back before the Graphics goes, also when a query throws.
+                g.ReleaseHdc(desktop);
+                g.Dispose();
+            }
         }
 
         /// <summary>
@@ -178,13 +187,22 @@ namespace DordeZa
             {
                 Graphics g = Graphics.FromHwnd(IntPtr.Zero);
                 IntPtr desktop = g.GetHdc();
-                int LogicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.VERTRES);
-                int LogicalScreenWidth = GetDeviceCaps(desktop, (int)DeviceCap.HORSIZE);
+                int LogicalScreenHeight, LogicalScreenWidth, PhysicalScreenWidth, PhysicalScreenHeight, PixelsPerInch;
+                try
+                {
+                LogicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.VERTRES);
+                LogicalScreenWidth = GetDeviceCaps(desktop, (int)DeviceCap.HORSIZE);
 
-                int PhysicalScreenWidth = GetDeviceCaps(desktop, (int)DeviceCap.DESKTOPHORZRES);
-                int PhysicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.DESKTOPVERTRES);
+                PhysicalScreenWidth = GetDeviceCaps(desktop, (int)DeviceCap.DESKTOPHORZRES);
+                PhysicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.DESKTOPVERTRES);
 
-                int PixelsPerInch = GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSY);
+                PixelsPerInch = GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSY);
+                }
+                finally
+                {
+                    g.ReleaseHdc(desktop);
+                    g.Dispose();
+                }
                 // Physical-to-logical height ratio. For example, 1080 physical over 864 logical
                 // gives 1.25, which means 125% scaling.
                 float ScreenScalingFactor = (float)PhysicalScreenHeight / (float)LogicalScreenHeight;
@@ -455,7 +473,7 @@ namespace DordeZa
             {
                 // A `ThreadAbortException` raised here is swallowed. Any other exception
                 // propagates to the Load event.
-                GblVal.sliderThread.Abort();
+                GblVal.sliderThread?.Abort();
             }
             catch (System.Threading.ThreadAbortException)
             {
@@ -634,6 +652,7 @@ namespace DordeZa
                     this.kanalisation1.LayLT610.Items.Clear();
                     this.kanalisation1.SysLT610.Items.Clear();
                     this.kanalisation1.SysLTR610.Items.Clear();
+                    this.kanalisation1.SysLTKB610.Items.Clear();
 
                     // The list is read once and copied into each combo. The all-types combos
                     // (`SysLT`, `SysLTR` and the class page equivalents) get every entry,
@@ -1051,6 +1070,7 @@ namespace DordeZa
             dict.Add(btnBrand.Name, this.btnBrand_Click);
             dict.Add(btnKNX.Name, this.btnKNX_Click);
             dict.Add(btnIHC.Name, this.btnIHC_Click);
+            dict.Add(btnPUS.Name, this.BtnPUS_Click);
 
             return dict;
         
@@ -2488,7 +2508,10 @@ namespace DordeZa
                     // not the current title.
                     data[GblVal.ELOMBYT_GUISetting.EPROFILE.ToString()] = fi.Name.Replace(".config", string.Empty);
                     data[GblVal.ELOMBYT_GUISetting.ELEDNINGTYP.ToString()] = (elText1.ritningmedLine.Checked ? "Line" : (elText1.ritningmedPLine.Checked ? "PLine" : "PLine"));
-
+                    // The view keys OK stores, so loading the exported file finds every key it reads.
+                    data["EL_MainTabControl"] = (tabvvsdirekt.SelectedIndex).ToString();
+                    data["EL_SubTabControl"] = (klasstabControl.SelectedIndex).ToString();
+                    data["EL_ButtonToRestore"] = el_activesystemkey;
 
                     // Commits the 2D picker's current entry, so the exported texts include the
                     // latest edit.

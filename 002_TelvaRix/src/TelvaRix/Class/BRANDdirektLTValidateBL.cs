@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Shapes;
 using Microsoft.Win32;
 using System.ServiceProcess;
 using System.Management;
