@@ -110,7 +110,7 @@ namespace TelvaRix
                 string DirektELPath = GetStartAppPath() + "\\" + Vars.eldirektfilename + ".sys";
 
 
-                IxdeRoRegistry cadReg = DeserialiseObject<IxdeRoRegistry>(DirektELPath);
+                IxdeRoRegistry cadReg = GblVal.DeserialiseObject<IxdeRoRegistry>(DirektELPath);
 
                 if (cadReg != null)
                 {
@@ -120,7 +120,7 @@ namespace TelvaRix
                     
                     cadReg.WindowsUserName = Environment.UserDomainName + "\\" + Environment.UserName;
 
-                    SerialiseObject<IxdeRoRegistry>(cadReg, GetStartAppPath() + "\\" + Vars.eldirektfilename + ".sys");
+                    GblVal.SerialiseObject<IxdeRoRegistry>(cadReg, GetStartAppPath() + "\\" + Vars.eldirektfilename + ".sys");
 
                 }
 
@@ -231,9 +231,9 @@ namespace TelvaRix
             sbr.AppendLine(" ");
             sbr.AppendLine("CAD Product Name : " + ixderoprogram);
             sbr.AppendLine(" ");
-            sbr.AppendLine("Hardware Serial : " + GetHardDiskSerial().Trim());
+            sbr.AppendLine("Hardware Serial : " + new BrandLicense().GetHardDiskSerial().Trim());
             sbr.AppendLine(" ");
-            sbr.AppendLine("Mac Address : " + GetMACAddress().Trim());
+            sbr.AppendLine("Mac Address : " + new BrandLicense().GetMACAddress().Trim());
             sbr.AppendLine(" ");
             sbr.AppendLine("Application : " + Vars.eldirektfilename);
             sbr.AppendLine(" ");

@@ -799,7 +799,7 @@ namespace TelvaRix
 
                 // A null result means the .sys file could not be read. The file update is then
                 // skipped, but the config update still runs.
-                IxdeRoRegistry _readregistry = DeserialiseObject<IxdeRoRegistry>(_eldirektfullname);
+                IxdeRoRegistry _readregistry = GblVal.DeserialiseObject<IxdeRoRegistry>(_eldirektfullname);
 
                 if (_readregistry != null)
                 {
@@ -809,7 +809,7 @@ namespace TelvaRix
                     // The current domain and user are stored with the deregistered state.
                     _readregistry.WindowsUserName = Environment.UserDomainName + "\\" + Environment.UserName;
 
-                    SerialiseObject<IxdeRoRegistry>(_readregistry, GetStartAppPath() + "\\" + Vars.eldirektfilename + ".sys");
+                    GblVal.SerialiseObject<IxdeRoRegistry>(_readregistry, GetStartAppPath() + "\\" + Vars.eldirektfilename + ".sys");
                 }
 
                 XmlDocument doc = new XmlDocument();

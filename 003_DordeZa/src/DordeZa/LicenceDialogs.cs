@@ -20,7 +20,7 @@ namespace DordeZa
             StartPosition = FormStartPosition.CenterScreen;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = false;
-            ClientSize = new Size(520, 260);
+            ClientSize = new Size(560, 330);
             lblMessage.Dock = DockStyle.Fill;
             lblMessage.Padding = new Padding(12);
             buttons.Dock = DockStyle.Bottom;
