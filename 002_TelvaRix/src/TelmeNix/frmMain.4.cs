@@ -506,8 +506,6 @@ namespace TelmeNix
         /// </summary>
         private void DoWork()
         {
-            // The checks below are a plain "if" followed by an if/else chain. For 2.18 to 2.21 the
-            // final else also runs and overwrites the four values set here.
             if (GblVal.selectedVersion.Contains("2.18") || GblVal.selectedVersion.Contains("2.19") || GblVal.selectedVersion.Contains("2.20") || GblVal.selectedVersion.Contains("2.21"))
             {
                 GblVal.Guids["IxdeRoBRANDLT"] = "{EC1A5192-2CCD-4D48-B474-23E4EACC61D6}";
@@ -515,7 +513,7 @@ namespace TelmeNix
                 GblVal.Guids["IxdeRoBRAND"] = "{6FE34333-4AFA-4432-9501-C125C2F2BBBE}";
                 GblVal.Guids["IxdeRoELLT"] = "{13862D39-4E62-4FEF-8B6A-CA0F5A15161B}";
             }
-            if (GblVal.selectedVersion.Contains("3.22"))
+            else if (GblVal.selectedVersion.Contains("3.22"))
             {
                 GblVal.Guids["IxdeRoBRANDLT"] = "{EC1A5192-2CCD-4D48-B474-23E4EACC61D6}";
                 GblVal.Guids["IxdeRoEL"] = "{18BFAAFC-28A0-4885-BD06-9DE48AACEB3C}";

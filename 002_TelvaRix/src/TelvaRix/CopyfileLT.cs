@@ -1287,8 +1287,10 @@ namespace TelvaRix
                     c++;
 
                     t = new Thread(() => UpdateProgressLayout(uiprogress));
+                    t.Start();
                 }
                 t = new Thread(() => UpdateProgress(uiprogress.lbl_Progress, "Kopiera filer: TelvaRix.exe..."));
+                t.Start();
 
                 AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer färdig");
 
@@ -1363,6 +1365,7 @@ namespace TelvaRix
                 }
 
                 t = new Thread(() => UpdateProgress(uiprogress.lbl_Progress, "Copying File: " + Vars.vvsfilename + ".in..."));
+                t.Start();
                 if (list.Count > 0)
                 {
                     FileInfo f = new FileInfo(Vars.IxdeRopath.ToString() + @"\" + Vars.vvsfilename + ".in");
@@ -1376,6 +1379,7 @@ namespace TelvaRix
                 TelvaRix.Class.LogBL.WriteLog("Generated " + Vars.vvsfilename + ".in");
 
                 t = new Thread(() => UpdateProgress(uiprogress.lbl_Progress, "Writing Registry info...."));
+                t.Start();
                 AppendToRichTextBox(uiprogress.richtbk_Progress, "Writing Registry info....");
                 doRegister();
 
@@ -1400,6 +1404,7 @@ namespace TelvaRix
                     c++;
 
                     t = new Thread(() => UpdateProgressLayout(uiprogress));
+                    t.Start();
                 }
                 dinfo = new DirectoryInfo(Vars.IxdeRopath.ToString() + @"\IxdeRoPDFWriter\Driver");
                 dinfo.Create();
@@ -1417,6 +1422,7 @@ namespace TelvaRix
                     c++;
 
                     t = new Thread(() => UpdateProgressLayout(uiprogress));
+                    t.Start();
                 }
 
                 dinfo = new DirectoryInfo(Vars.IxdeRopath.ToString() + @"\IxdeRoPDFWriter\Driver\X64");
@@ -1435,6 +1441,7 @@ namespace TelvaRix
                     c++;
 
                     t = new Thread(() => UpdateProgressLayout(uiprogress));
+                    t.Start();
                 }
                 dinfo = new DirectoryInfo(Vars.IxdeRopath.ToString() + @"\IxdeRoPDFWriter");
                 if (!dinfo.Exists) dinfo.Create();

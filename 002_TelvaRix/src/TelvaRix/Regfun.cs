@@ -426,10 +426,8 @@ namespace TelvaRix
                     var regValues = Vars.allenvlist1;
                     for (int rCounter = 0; rCounter < regValues.Count; rCounter++)
                     {
-                        // The key is built from a HKEY_USERS sub-key name (the strUser prefix) but
-                        // written under Registry.CurrentUser. The resulting path is therefore
-                        // relative to the current user's hive.
-                        RFunct.WriteValue(Registry.CurrentUser, profileKeyName64, regValues[rCounter][0], regValues[rCounter][1]);
+                        // The key starts with the HKEY_USERS sub-key name (strUser).
+                        RFunct.WriteValue(Registry.Users, profileKeyName64, regValues[rCounter][0], regValues[rCounter][1]);
                     }
                 }
                     
@@ -675,10 +673,8 @@ namespace TelvaRix
                     }
                 }
 
-                // In UnInstall mode this first branch already matches, because UnInstall is not
-                // Install. The else-if below that deletes SB20-2.ctb is therefore never reached
-                // with the shown mode values.
-                if (printerPath != null && printerPath != string.Empty && Vars.IsRepairMode != InstallMode.Install)
+                // Repair collects the print style folder; UnInstall deletes SB20-2.ctb there.
+                if (printerPath != null && printerPath != string.Empty && Vars.IsRepairMode == InstallMode.Repair)
                 {
                     try
                     {
@@ -978,7 +974,7 @@ namespace TelvaRix
                     }
                 }
 
-                if (printerPath != null && printerPath != string.Empty && Vars.IsRepairMode != InstallMode.Install)
+                if (printerPath != null && printerPath != string.Empty && Vars.IsRepairMode == InstallMode.Repair)
                 {
                     try
                     {

@@ -1220,6 +1220,7 @@ namespace TelvaRix
                 }
 
                 th = new Thread(() => UpdateProgress(progresslbl, "Kopiera filer: TelvaRix.exe..."));
+                th.Start();
 
                 foreach (int i in Vars.checkedIndex)
                 {
@@ -1290,6 +1291,7 @@ namespace TelvaRix
 
 
                 th = new Thread(() => UpdateProgress(progresslbl, "Copying File: " + Vars.vvsfilename + ".in..."));
+                th.Start();
 
                 if (arrAddinList.Count > 0)
                 {
@@ -1304,6 +1306,7 @@ namespace TelvaRix
                 LogBL.WriteLog("Generated " + Vars.vvsfilename + ".in");
 
                 th = new Thread(() => UpdateProgress(progresslbl, "Writing Registry info...."));
+                th.Start();
                 doRegister();
                 return true;
             }

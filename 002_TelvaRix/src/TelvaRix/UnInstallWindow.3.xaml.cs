@@ -174,7 +174,11 @@ namespace TelvaRix
             // The .in file sits in the same directory as the install log and shares the
             // vvsfilename base name.
             FileInfo f1 = new FileInfo(fanew.Directory.FullName + "\\" + Vars.vvsfilename + ".in");
-            
+            if (!f1.Exists)
+            {
+                dispatcher.Invoke(new Action(() => EnvironmentExit("Error: Några filer har blivit modifierade eller raderade.")));
+                return false;
+            }
             using (var sr1 =  new StreamReader(f1.FullName))
             {
                
@@ -196,11 +200,6 @@ namespace TelvaRix
                         return false;
                     }
                 }
-            }
-            if (!f1.Exists)
-            {
-                dispatcher.Invoke(new Action(() => EnvironmentExit("Error: Några filer har blivit modifierade eller raderade.")));
-                return false;
             }
 
             #endregion
@@ -357,8 +356,9 @@ namespace TelvaRix
                       
 
                         // Field [2] of the .in line selects which CAD registration doAutoCAD
-                        // collects into Vars.acadList. Only the first collected entry is
-                        // unregistered, using its fields [1] and [2].
+                        // collects into Vars.acadList. Only the first entry collected for this
+                        // line is unregistered, using its fields [1] and [2].
+                        Vars.acadList.Clear();
                         acad.doAutoCAD(strLine1.Trim().Split('$')[2]);
                         if (Vars.acadList.Count != 0)
                         {

@@ -159,11 +159,10 @@ namespace TelvaRix
             var cadapps = System.Diagnostics.Process.GetProcesses().Where(p => p.ProcessName.ToLower() == "acadlt").ToArray();
             if (cadapps.Length != 0)
             {
-                // The loop ends only when the process snapshot taken before the dialog is empty.
+                // The loop ends when no CAD process is left after the dialog.
                 // Choosing Cancel ends the whole process with exit code 0.
                 do
                 {
-                    cadapps = System.Diagnostics.Process.GetProcesses().Where(p => p.ProcessName.ToLower() == "acadlt").ToArray();
                     frmRetry _autocadretry = new frmRetry();
                     _autocadretry.MESSAGE = "Innan avinstallation av " + Vars.vvscaption + " kan utföras måste " + Vars.InstalledProductName + " stängas.";
                     var _cadres = _autocadretry.ShowDialog();
@@ -171,6 +170,7 @@ namespace TelvaRix
                     {
                         Environment.Exit(0);
                     }
+                    cadapps = System.Diagnostics.Process.GetProcesses().Where(p => p.ProcessName.ToLower() == "acadlt").ToArray();
                 } while (cadapps.Length != 0);
             }
         }
