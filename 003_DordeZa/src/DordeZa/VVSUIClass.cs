@@ -268,7 +268,7 @@ namespace DordeZa
 
             if (GblVal.IxdeRoReg != null)
             {
-                SetProcessDPIAware();
+                try { SetProcessDPIAware(); } catch { } // user32 only on Windows, as in RunUI
                 SecureApp.Form1Copy frmBox = new SecureApp.Form1Copy(secl.GetPassword(GblVal.HKEY_CURRENT_USER_SETTINGS), GblVal.HKEY_CURRENT_USER_SETTINGS);
                 // Show returns at once, so RegisterProduct returns while the form stays open.
                 frmBox.Show();
@@ -333,7 +333,7 @@ namespace DordeZa
 
             if (GblVal.IxdeRoReg != null)
             {
-                SetProcessDPIAware();
+                try { SetProcessDPIAware(); } catch { } // user32 only on Windows, as in RunUI
                 SecureApp.Form1Copy frmBox = new SecureApp.Form1Copy(secl.GetPassword(GblVal.HKEY_CURRENT_USER_SETTINGS), GblVal.HKEY_CURRENT_USER_SETTINGS);
                 frmBox.StartPosition = FormStartPosition.Manual;
                 // Centres on the primary screen's full bounds. With a 1920-pixel-wide screen and a

@@ -1,6 +1,7 @@
 /*
  * String helpers of the useful library: IsNumeric is the number rule of the settings dialog
- * (digits with an optional decimal point and sign, invariant culture, so "2,5" is not a number).
+ * (digits with an optional decimal point, invariant culture, as the pattern in frmMain.IsValidNumber;
+ * so "2,5" and "-1" are not numbers).
  */
 using System.Globalization;
 
@@ -11,7 +12,7 @@ namespace useful
         public static bool IsNumeric(this string value)
         {
             double number;
-            return double.TryParse(value, NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out number);
+            return double.TryParse(value, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out number);
         }
     }
 }
