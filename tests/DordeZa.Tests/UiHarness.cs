@@ -49,6 +49,7 @@ static class Ui
         GblVal.LocalConfiguration = ConfigurationManager.OpenExeConfiguration(typeof(VVSUIClass).Assembly.Location);
         iutility.GblVal.AppPath = App;
         GblVal.MainTabIndex = 0; GblVal.brand = GblVal.klass = string.Empty;
+        Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(GblVal.HKEY_CURRENT_USER_SETTINGS, false); // as on a machine where nothing ran yet
         return App;
     }
 
