@@ -1,12 +1,15 @@
 /*
  * STAND-IN for the CAD program that loads the add-in (the host). It does the host's part and no
  * more: it points the appSettings of DordeZa.dll.config at a folder of installed settings files
- * and calls VVSUIClass.RunUI(), as the CAD program's menu does.
+ * and calls the VVSUIClass entry point the CAD program's menu calls (default RunUI), keeps the
+ * message loop while a form it opened is open, and prints the environment SetDefaultSettings pushed.
  * Usage: CadHost.exe <settings folder> [ParentModuleName]
+ *        [RunUI | RunUI,<tab>,<brand>,<klass> | RegisterProduct | SetDefaultSettings | ShowPDFfile | Command1]
  */
 using System;
 using System.Configuration;
 using System.IO;
+using System.Windows.Forms;
 using DordeZa;
 
 namespace CadHost
@@ -27,7 +30,23 @@ namespace CadHost
             Set(config, "mainformx", "100");
             Set(config, "mainformy", "100");
             config.Save(ConfigurationSaveMode.Modified);
-            VVSUIClass.RunUI();
+            string[] entry = (args.Length > 2 ? args[2] : "RunUI").Split(',');
+            switch (entry[0])
+            {
+                case "RunUI":
+                    if (entry.Length > 3) VVSUIClass.RunUI(int.Parse(entry[1]), entry[2], entry[3]);
+                    else VVSUIClass.RunUI();
+                    break;
+                case "RegisterProduct": VVSUIClass.RegisterProduct(); break;
+                case "SetDefaultSettings":
+                    VVSUIClass.SetDefaultSettings();
+                    foreach (var env in iutility.DLLWraper.Env) Console.WriteLine(env.Key + "=" + env.Value);
+                    break;
+                case "ShowPDFfile": VVSUIClass.ShowPDFfile(); break;
+                case "Command1": VVSUIClass.Command1(); break;
+                default: Console.Error.WriteLine("Unknown entry point: " + entry[0]); return;
+            }
+            if (Application.OpenForms.Count > 0) Application.Run(Application.OpenForms[0]);
         }
 
         static void Set(Configuration config, string key, string value)

@@ -77,7 +77,7 @@ namespace TelvaRix.Tests
         }
 
         [Fact]
-        public void CleanupFindsTheInstallThenEmptiesItAndItsKeys()
+        public void CleanupFindsTheInstallThenEmptiesItAndThisVersionsKeys()
         {
             // the default install folder, which the cleanup keeps with the two files the relaunch needs
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "IxdeRo EL LT Ver4");
@@ -87,7 +87,12 @@ namespace TelvaRix.Tests
             File.WriteAllText(dir + "\\IxdeRoEL.in", "C:\\CAD$AutoCAD LT 2020$Software\\Autodesk\\AutoCAD LT\\R24\n");
             string version = Vars.vvsdirektVersion;
             RFunct.WriteValue(Registry.LocalMachine, Uninstall + "\\" + version, "UnstLogPath", Path.Combine(dir, "uninst.isu"));
+            // this version's settings key and hidden licence key; the base key and the older key stay
+            RFunct.WriteValue(Registry.CurrentUser, "Software\\IxdeRoELLT\\Settings\\4.24.03", "Registered", "false");
             RFunct.WriteValue(Registry.CurrentUser, "Software\\IxdeRoELLT\\Settings", "Registered", "false");
+            string hidden = "Software\\wow6432node\\microsoft\\windows\\currentversion\\uninstall\\";
+            RFunct.WriteValue(Registry.LocalMachine, hidden + "{E668335F-7CF8-4F4A-8C0E-AB8F387F81DB}", "Install", "x");
+            RFunct.WriteValue(Registry.LocalMachine, hidden + "{BE97B0EB-C301-4563-BAF6-F1974BB95E32}", "Install", "x");
             RFunct.WriteValue(Registry.CurrentUser, "Software\\Autodesk\\AutoCAD LT\\R24\\FixedProfile\\General", "EPROFILELT", "x");
             var cleanup = new TelmeNix.frmMain();
             cleanup.Form1_Load(null, null);
@@ -103,7 +108,10 @@ namespace TelvaRix.Tests
             Assert.Equal(new DirectoryInfo(dir).FullName, found.FullName);
             Assert.Equal(new[] { "IxdeRoELUI.dll", "TelvaRix.exe" }, new DirectoryInfo(dir).GetFileSystemInfos().Select(f => f.Name).OrderBy(n => n));
             Assert.Null(Registry.LocalMachine.OpenSubKey(Uninstall + "\\" + version));
-            Assert.Empty(Registry.CurrentUser.OpenSubKey("Software\\IxdeRoELLT\\Settings").GetValueNames());
+            Assert.Null(Registry.CurrentUser.OpenSubKey("Software\\IxdeRoELLT\\Settings\\4.24.03"));
+            Assert.Equal("false", RFunct.ReadValue(Registry.CurrentUser, "Software\\IxdeRoELLT\\Settings", "Registered"));
+            Assert.Null(Registry.LocalMachine.OpenSubKey(hidden + "{E668335F-7CF8-4F4A-8C0E-AB8F387F81DB}"));
+            Assert.NotNull(Registry.LocalMachine.OpenSubKey(hidden + "{BE97B0EB-C301-4563-BAF6-F1974BB95E32}"));
             Assert.Null(Registry.CurrentUser.OpenSubKey("Software\\Autodesk\\AutoCAD LT\\R24\\FixedProfile\\General").GetValue("EPROFILELT"));
         }
     }

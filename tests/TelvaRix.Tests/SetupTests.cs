@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.Win32;
@@ -88,19 +89,68 @@ namespace TelvaRix.Tests
             RFunct.DeleteSubKeyTree(Registry.LocalMachine, Uninstall, "IxdeRo EL 2.18.01");
         }
 
-        // CopyfileLT.readRes/readResDest and SetupLicTransfer extract the payload by these
-        // manifest names; the install rewrites the UI config's first three settings by position,
-        // and the maintenance window compares its CompileDate with the setup's.
+        // After an evaluation was chosen the wizard leaves the page's record in the temp folder,
+        // the install folder holds what the copy wrote (the LT config) and no .sys, and the
+        // machine has no dates: doRegister writes today's in HKCU, the hidden HKLM key, the .sys
+        // and the LT config.
+        [Fact]
+        public void EvaluationInstallWritesTodaysDates()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            using (var res = typeof(Vars).Assembly.GetManifestResourceStream("TelvaRix.BranddirektLT.IxdeRoELLT.config"))
+            using (var f = File.Create(dir + "\\IxdeRoELLT.config"))
+                res.CopyTo(f);
+            DordeZa.GblVal.SerialiseObject(new DordeZa.IxdeRoRegistry { Registered = "false" }, Path.GetTempPath() + "IxdeRoEL.sys");
+            string hidden = @"Software\wow6432node\microsoft\windows\currentversion\uninstall";
+            RFunct.DeleteSubKeyTree(Registry.LocalMachine, hidden, "{E668335F-7CF8-4F4A-8C0E-AB8F387F81DB}");
+            RFunct.DeleteSubKeyTree(Registry.CurrentUser, @"Software\IxdeRoELLT\Settings", "4.24.03");
+            Vars.IxdeRopath = dir;
+            Vars.InstalledProductName = "AutoCAD LT 2020";
+
+            typeof(CopyfileLT).GetMethod("doRegister", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(new CopyfileLT(), null);
+
+            string today = Vars.Encrypt(DateTime.Now.ToString("dd-MM-yyyy"));
+            foreach (var key in new[] { Registry.CurrentUser.OpenSubKey(Vars.HKEY_CURRENT_USER_SETTINGS), Registry.LocalMachine.OpenSubKey(hidden + @"\{E668335F-7CF8-4F4A-8C0E-AB8F387F81DB}") })
+                using (key)
+                    Assert.Equal(new[] { today, today }, new[] { key.GetValue("Install"), key.GetValue("Use") });
+            Assert.Equal(today, DordeZa.GblVal.DeserialiseObject<DordeZa.IxdeRoRegistry>(dir + "\\IxdeRoEL.sys").Install);
+            var config = System.Xml.Linq.XDocument.Load(dir + "\\IxdeRoELLT.config").Descendants("add").ToDictionary(a => ((string)a.Attribute("key")).ToLower(), a => (string)a.Attribute("value"));
+            Assert.Equal(new[] { today, today }, new[] { config["install"], config["use"] });
+        }
+
+        // The install (CopyfileLT.copy) and the repair (RepairCopyfileLT.copy) extract every name
+        // of their arrays (Files; at install also the PDF printer's three) under these manifest
+        // names, readResDest and SetupLicTransfer the UI dll; the install rewrites the UI config's
+        // first three settings by position, and the maintenance window compares its CompileDate with the setup's.
         [Fact]
         public void InstallPayloadIsEmbeddedUnderTheNamesTheCopierReads()
         {
             var exe = typeof(Vars).Assembly;
-            foreach (string f in new[] { "elduninst.exe", "IxdeRoELUI.exe", "IxdeRoELUI.dll", "IxdeRoELLT.config", "uninst.isu", "properties.config", "cproperties.config" })
-                Assert.NotNull(exe.GetManifestResourceStream("TelvaRix.BranddirektLT." + f));
-            Assert.NotNull(exe.GetManifestResourceStream("TelvaRix.Class." + Vars.vvsfilename + "UI.dll"));
+            string[] prefixes = { "TelvaRix.BranddirektLT.", "TelvaRix.IxdeRoPDFWriter.", "TelvaRix.IxdeRoPDFWriter.Driver.", "TelvaRix.IxdeRoPDFWriter.Driver.X64." };
+            var read = ArraysIn(typeof(CopyfileLT)).Zip(prefixes, (names, p) => names.Select(n => p + n)).SelectMany(n => n)
+                .Concat(ArraysIn(typeof(RepairCopyfileLT))[0].Select(n => prefixes[0] + n))
+                .Concat(new[] { prefixes[0] + "IxdeRoELUI.dll", "TelvaRix.Class." + Vars.vvsfilename + "UI.dll" }).ToList();
+            Assert.Subset(new HashSet<string>(read), new HashSet<string> { prefixes[0] + "isocp2.shx", prefixes[1] + "Setup.exe", prefixes[3] + "PS5UI.DLL" });
+            Assert.Empty(read.Except(exe.GetManifestResourceNames()));
             var adds = System.Xml.Linq.XDocument.Load(exe.GetManifestResourceStream("TelvaRix.BranddirektLT.IxdeRoELUI.exe.config")).Descendants("add").ToList();
             Assert.Equal(new[] { "ParentModuleName", "configPath" }, adds.Take(2).Select(a => (string)a.Attribute("key")));
             Assert.Equal(Vars.ConfigCompileDate, (string)adds.Single(a => (string)a.Attribute("key") == "CompileDate").Attribute("value"));
+        }
+
+        // The string arrays a copier's copy() fills, in order, from its IL: each element is
+        // "ldc.i4 <i>, ldstr <name>, stelem.ref"; element 0 (ldc.i4.0) starts the next array.
+        static List<List<string>> ArraysIn(Type copier)
+        {
+            byte[] il = copier.GetMethod("copy").GetMethodBody().GetILAsByteArray();
+            var arrays = new List<List<string>>();
+            for (int i = 2; i + 5 < il.Length; i++)
+                if (il[i] == 0x72 && il[i + 4] == 0x70 && il[i + 5] == 0xA2)
+                {
+                    if (il[i - 1] == 0x16 && il[i - 2] != 0x1F) arrays.Add(new List<string>());
+                    arrays.Last().Add(copier.Module.ResolveString(BitConverter.ToInt32(il, i + 1)));
+                }
+            return arrays;
         }
     }
 }

@@ -115,6 +115,10 @@ namespace TelmeNix
             {
                 regpath = @"Software\" + appname + "\\Settings\\4.23.02";
             }
+            if (GblVal.selectedVersion.Contains("4.24.03"))
+            {
+                regpath = @"Software\" + appname + "\\Settings\\4.24.03";
+            }
             // Both values are read from HKEY_CURRENT_USER under the versioned path chosen above.
             string regvalue = RFunct.ReadValue(Registry.CurrentUser, regpath, "Registered");
             string exportedvalue = RFunct.ReadValue(Registry.CurrentUser, regpath, "Exported");
@@ -329,6 +333,10 @@ namespace TelmeNix
              {
                  regpath = @"Software\" + GblVal.filename + "\\Settings\\4.23.02";
              }
+             if (GblVal.selectedVersion.Contains("4.24.03"))
+             {
+                 regpath = @"Software\" + GblVal.filename + "\\Settings\\4.24.03";
+             }
              if (GblVal.selectedVersion.Contains("1.00.00"))
              {
                  regpath = @"Software\" + GblVal.filename + "\\Settings\\1.00.00";
@@ -520,7 +528,7 @@ namespace TelmeNix
                 GblVal.Guids["IxdeRoBRAND"] = "{6FE34333-4AFA-4432-9501-C125C2F2BBBE}";
                 GblVal.Guids["IxdeRoELLT"] = "{423F4D90-106A-4659-8023-894E6B7C69B8}";
             }
-            else if (GblVal.selectedVersion.Contains("4.23."))
+            else if (GblVal.selectedVersion.Contains("4.23.") || GblVal.selectedVersion.Contains("4.24.03"))
             {
                 GblVal.Guids["IxdeRoELLT"] = "{E668335F-7CF8-4F4A-8C0E-AB8F387F81DB}";
             }
@@ -621,6 +629,11 @@ namespace TelmeNix
                 {
                     DeleteSubKeyTree(softwarekey, "Software\\" + GblVal.filename + "\\Settings", "4.23.02");
                     DeleteSubKeyTreeUsers("Software\\" + GblVal.filename + "\\Settings", "4.23.02");
+                }
+                else if (GblVal.selectedVersion.Contains("4.24.03"))
+                {
+                    DeleteSubKeyTree(softwarekey, "Software\\" + GblVal.filename + "\\Settings", "4.24.03");
+                    DeleteSubKeyTreeUsers("Software\\" + GblVal.filename + "\\Settings", "4.24.03");
                 }
                 else if (GblVal.selectedVersion.Contains("1.00.00"))
                 {

@@ -2,7 +2,8 @@
  * The error-recovery dialog EnvironmentExit shows: the message, and for a registered install the
  * choice to clean up and reinstall. Yes runs callcleanup (the window's InvokeCleanup, which drives
  * TelmeNix.frmMain through CleanUp on a pool thread and reports into progressBar1); showFinish,
- * called from that thread when the cleanup is done, offers the reinstall. Result stays Cancel
+ * called from that thread when the cleanup is done, shows the folder it cleaned and offers the
+ * reinstall, or says that it did not run and offers Avsluta. Result stays Cancel
  * unless that last button is pressed.
  */
 using System;
@@ -58,8 +59,12 @@ namespace TelvaRix
         {
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                message.Text = "Rensningen är klar. Klicka på Installera för att installera " + Vars.vvscaption + " på nytt.";
-                btnFinish.Visibility = Visibility.Visible;
+                // callbackCleanup has put what the cleanup returned in IxdeRopath: the folder it
+                // cleaned, or null/empty when it found no version or the CAD program or files were open
+                bool done = !string.IsNullOrEmpty(Vars.IxdeRopath);
+                message.Text = done ? "Rensningen är klar: " + Vars.IxdeRopath + ". Klicka på Installera för att installera " + Vars.vvscaption + " på nytt."
+                    : "Rensningen kunde inte utföras: ingen installation hittades, eller CAD-programmet eller dess filer är öppna.";
+                (done ? btnFinish : btnNo).Visibility = Visibility.Visible;
             }));
         }
     }

@@ -68,11 +68,13 @@ namespace TelvaRix
                         ShowPage(new UI_AcadList(btn_Next), null);
                     break;
                 case 2:
-                    // The chosen product is the one the registration page and the copy name.
+                    // The chosen product is the one the registration page and the copy name. The page
+                    // keeps its record in the temp folder: the install folder may not exist yet, and a
+                    // .sys there is an earlier install's, whose dates doRegister carries over.
                     string[] row = (string[])Vars.acadList[(int)Vars.checkedIndex[0]];
                     Vars.InstalledProductName = row[0];
                     DordeZa.GblVal.CADProductNameToInstall = row[0];
-                    DordeZa.GblVal.sysfilename = Vars.IxdeRopath + "\\" + Vars.eldirektfilename + ".sys";
+                    DordeZa.GblVal.sysfilename = System.IO.Path.GetTempPath() + Vars.eldirektfilename + ".sys";
                     ShowPage(new UI_Registera(btn_Next, false, new DordeZa.GetLicenseBL().IsNetworkAvailable()), null);
                     break;
                 case 3:

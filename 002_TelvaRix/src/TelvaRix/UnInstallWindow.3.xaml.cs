@@ -857,8 +857,12 @@ namespace TelvaRix
                 {
                     strRes = (string[])Vars.acadList[i];
 
+                    // The row of the .in line's product is the one LoadProgess and the copier repair.
                     if (strRes[2] == Vars.RepairRegKey)
+                    {
+                        Vars.acadList = new ArrayList { strRes };
                         break;
+                    }
                 }
 
                 LoadProgess();
@@ -869,8 +873,8 @@ namespace TelvaRix
 
 
         /// <summary>
-        /// Works on the first acadList entry: [0] is the product name, [1] the CAD install path,
-        /// [2] its registry subkey. An empty list throws here.
+        /// Works on the acadList row btn_repair_Click kept, the .in line's product: [0] is its name, [1]
+        /// the CAD install path, [2] its registry subkey. An empty list throws here.
         /// </summary>
         void LoadProgess()
         {

@@ -403,6 +403,14 @@ namespace TelvaRix
             gridUpdate.Children.Add(gridcheckforupdate);
             layoutRoot.Children.Add(parentUpdater);
 
+            // one row per child, in the order added, so that none covers another
+            foreach (Grid g in new Grid[] { gridLogin, gridUpdateFailed, gridTransferLic, griduninstallopencadapp, gridUpdating, gridcheckforupdate })
+                for (int row = 0; row < g.Children.Count; row++)
+                {
+                    g.RowDefinitions.Add(new RowDefinition());
+                    Grid.SetRow(g.Children[row], row);
+                }
+
             // menu
             var menuPanel = new StackPanel();
             btn_registered = new Button();
