@@ -138,6 +138,51 @@ namespace TelvaRix.Tests
             Assert.Equal(Vars.ConfigCompileDate, (string)adds.Single(a => (string)a.Attribute("key") == "CompileDate").Attribute("value"));
         }
 
+        // After an install or a repair the add-on's start (files2check) and the register program
+        // (RegisterProductStartMenu) find each name they require in the install folder: the
+        // copier's Files, the .in it writes, the .sys doRegister writes and the LT.config the
+        // install writes and the repair keeps.
+        [Fact]
+        public void InstallAndRepairWriteEveryFileTheAddOnChecks()
+        {
+            var required = ((string[])typeof(DordeZa.VVSUIClass).GetField("files2check", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
+                .Concat(new[] { Vars.vvsfilename + ".in", Vars.vvsfilename + ".sys", Vars.vvsfilename + "LT.config", "EllaNix.exe.config" });
+            foreach (Type copier in new[] { typeof(CopyfileLT), typeof(RepairCopyfileLT) })
+                Assert.Empty(required.Except(ArraysIn(copier)[0].Concat(new[] { Vars.vvsfilename + ".in", Vars.vvsfilename + ".sys", Vars.vvsfilename + "LT.config" }), StringComparer.OrdinalIgnoreCase));
+        }
+
+        // The maintenance window's uninstall deletes from the install folder the names the
+        // extracted uninst.isu lists, one a line: each file the install writes there but the log.
+        [Fact]
+        public void UninstallLogNamesEveryFileTheInstallWrites()
+        {
+            string[] log;
+            using (var reader = new StreamReader(typeof(Vars).Assembly.GetManifestResourceStream("TelvaRix.BranddirektLT.uninst.isu")))
+                log = reader.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Empty(ArraysIn(typeof(CopyfileLT))[0].Except(log).Except(new[] { "uninst.isu" }));
+        }
+
+        // TelvaRix.exe runs alone, as downloaded or as installed, where no DordeZa.dll lies:
+        // the handler App installs serves DordeZa from the UI build the exe carries.
+        [Fact]
+        public void SetupRunsWithoutDordeZaBesideIt()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            foreach (string f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll").Concat(new[] { typeof(Vars).Assembly.Location }))
+                if (Path.GetFileName(f) != "DordeZa.dll") File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            AppDomain alone = AppDomain.CreateDomain("alone", null, new AppDomainSetup { ApplicationBase = dir });
+            alone.DoCallBack(() => AppDomain.CurrentDomain.AssemblyResolve += TelvaRix.Class.LoadAssembly.resolveDordeZa);
+            alone.DoCallBack(EncryptAlone);
+            Assert.Equal(DordeZa.GblVal.Encrypt("2026-12-18"), alone.GetData("encrypted"));
+            AppDomain.Unload(alone);
+        }
+
+        static void EncryptAlone()
+        {
+            AppDomain.CurrentDomain.SetData("encrypted", Vars.Encrypt("2026-12-18"));
+        }
+
         // The string arrays a copier's copy() fills, in order, from its IL: each element is
         // "ldc.i4 <i>, ldstr <name>, stelem.ref"; element 0 (ldc.i4.0) starts the next array.
         static List<List<string>> ArraysIn(Type copier)

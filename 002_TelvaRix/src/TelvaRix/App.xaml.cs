@@ -20,6 +20,11 @@ namespace TelvaRix
     /// </summary>
     public partial class App : Application
     {
+        public App()
+        {
+            // The setup runs alone, as downloaded or as the installed TelvaRix.exe.
+            AppDomain.CurrentDomain.AssemblyResolve += LoadAssembly.resolveDordeZa;
+        }
 
         /// <summary>
         /// The AppDomain event sees exceptions from any thread, while the dispatcher event sees

@@ -188,6 +188,12 @@ namespace TelvaRix
                     "eiutility.dll",
                     "eld.dcl",
                     "IxdeRoELLT.dll",
+                    "IxdeRoELLT.fas",
+                    "IxdeRoELLTLoad.fas",
+                    "WPFControlsEL.dll",
+                    "IxdeRoEL_symbols.lsp",
+                    "EllaNix.exe",
+                    "EllaNix.exe.config",
                     "IxdeRoELUI.exe",
                     "IxdeRoELLT_Startup.exe",
                     "IxdeRoELLT.cuix",
@@ -1348,6 +1354,7 @@ namespace TelvaRix
                         {
                             System.IO.File.Copy(System.Windows.Forms.Application.ExecutablePath,
                             fi.FullName, true);
+                            System.IO.File.Copy(System.Windows.Forms.Application.ExecutablePath + ".config", fi.FullName + ".config", true);
                         }
                     }
                     catch (Exception) { }

@@ -164,6 +164,12 @@ namespace TelvaRix
                                      "eiutility.dll",
                                      "eld.dcl",
                                      "IxdeRoELLT.dll",
+                                     "IxdeRoELLT.fas",
+                                     "IxdeRoELLTLoad.fas",
+                                     "WPFControlsEL.dll",
+                                     "IxdeRoEL_symbols.lsp",
+                                     "EllaNix.exe",
+                                     "EllaNix.exe.config",
                                      "IxdeRoELUI.exe",
                                      "IxdeRoELLT_Startup.exe",
                                      "IxdeRoELLT.cuix",
@@ -1270,6 +1276,7 @@ namespace TelvaRix
                         if (System.Windows.Forms.Application.ExecutablePath.ToLower() != fInfo.FullName.ToLower())
                         {
                             File.Copy(System.Windows.Forms.Application.ExecutablePath, fInfo.FullName, true);
+                            File.Copy(System.Windows.Forms.Application.ExecutablePath + ".config", fInfo.FullName + ".config", true);
                         }
                     }
                     catch (Exception)

@@ -370,6 +370,13 @@ namespace TelvaRix
                 Grid.SetRow(e, 3);
             foreach (UIElement e in new UIElement[] { gridOpenIxdeRoApp, griduninstall, griduninstallprogress })
                 Grid.SetRow(e, 4);
+            // in rows 2 and 3 the text keeps to the top, the start button to the bottom left and
+            // "Avsluta" to the bottom right
+            lbl_repair.VerticalAlignment = lblCheckForUpdates.VerticalAlignment = VerticalAlignment.Top;
+            foreach (Button b in new Button[] { FinishTransferRepair, OpenIxdeRoELLTRepair, FinishUpdates, OpenIxdeRoELLTUpdates })
+                b.VerticalAlignment = VerticalAlignment.Bottom;
+            OpenIxdeRoELLTRepair.HorizontalAlignment = OpenIxdeRoELLTUpdates.HorizontalAlignment = HorizontalAlignment.Left;
+            FinishTransferRepair.HorizontalAlignment = FinishUpdates.HorizontalAlignment = HorizontalAlignment.Right;
             layoutRoot.Children.Add(alluninstallbuttons);
 
             // updater
@@ -404,7 +411,7 @@ namespace TelvaRix
             layoutRoot.Children.Add(parentUpdater);
 
             // one row per child, in the order added, so that none covers another
-            foreach (Grid g in new Grid[] { gridLogin, gridUpdateFailed, gridTransferLic, griduninstallopencadapp, gridUpdating, gridcheckforupdate })
+            foreach (Grid g in new Grid[] { gridLogin, gridUpdateFailed, gridTransferLic, griduninstallopencadapp, gridUpdating, gridcheckforupdate, gridExtendLic, gridExtendLic1, gridOpenIxdeRoApp })
                 for (int row = 0; row < g.Children.Count; row++)
                 {
                     g.RowDefinitions.Add(new RowDefinition());
