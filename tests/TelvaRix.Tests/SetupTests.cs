@@ -141,7 +141,8 @@ namespace TelvaRix.Tests
         // After an install or a repair the add-on's start (files2check) and the register program
         // (RegisterProductStartMenu) find each name they require in the install folder: the
         // copier's Files, the .in it writes, the .sys doRegister writes and the LT.config the
-        // install writes and the repair keeps.
+        // install writes and the repair keeps. At each start SetCustomSetings loads the
+        // installed ELLTCustomSettings.config as XML.
         [Fact]
         public void InstallAndRepairWriteEveryFileTheAddOnChecks()
         {
@@ -149,6 +150,7 @@ namespace TelvaRix.Tests
                 .Concat(new[] { Vars.vvsfilename + ".in", Vars.vvsfilename + ".sys", Vars.vvsfilename + "LT.config", "EllaNix.exe.config" });
             foreach (Type copier in new[] { typeof(CopyfileLT), typeof(RepairCopyfileLT) })
                 Assert.Empty(required.Except(ArraysIn(copier)[0].Concat(new[] { Vars.vvsfilename + ".in", Vars.vvsfilename + ".sys", Vars.vvsfilename + "LT.config" }), StringComparer.OrdinalIgnoreCase));
+            new System.Xml.XmlDocument().Load(typeof(Vars).Assembly.GetManifestResourceStream("TelvaRix.BranddirektLT.ELLTCustomSettings.config"));
         }
 
         // The maintenance window's uninstall deletes from the install folder the names the
