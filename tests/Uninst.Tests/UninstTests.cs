@@ -82,7 +82,8 @@ namespace Uninst.Tests
             {
                 var output = p.StandardOutput.ReadToEndAsync();
                 if (!p.WaitForExit(60000)) p.Kill();
-                Assert.True(p.HasExited && p.ExitCode == 0, "uninstaller did not end: " + p.StandardError.ReadToEnd());
+                // Without the install log key (logPath "-") the uninstall fails, with exit code 1.
+                Assert.True(p.HasExited && p.ExitCode == (mode == "run" && logPath == "-" ? 1 : 0), "uninstaller did not end: " + p.StandardError.ReadToEnd());
                 return output.Result.Replace("\r", "");
             }
         }

@@ -135,7 +135,7 @@ namespace psluninst
                 if (installlogpath == null)
                 {
                     MessageBox.Show("Error: Saknar installations LOG fil. Avisntallation misslyckades", Vars.ELdirektVersion, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    Environment.Exit(0);
+                    Environment.Exit(1);
                 }
                 FileInfo finst = new FileInfo(installlogpath);
                 if (finst.Exists == false)

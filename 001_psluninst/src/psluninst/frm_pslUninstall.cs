@@ -31,7 +31,7 @@ namespace psluninst
             {
                 MessageBox.Show("Error: Saknar installations LOG fil. Avisntallation misslyckades",
                                     Vars.ELdirektVersion, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                Environment.Exit(0);
+                Environment.Exit(1);
             }
 
             System.IO.FileInfo fiLogFile = new System.IO.FileInfo(strLogFile);
@@ -325,7 +325,7 @@ namespace psluninst
             {
                 MessageBox.Show("Error: Saknar installations LOG fil. Avisntallation misslyckades",
                                     Vars.ELdirektVersion, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                Environment.Exit(0);
+                Environment.Exit(1);
             }
 
             System.IO.FileInfo fiLogFile = new System.IO.FileInfo(strLogFile);
