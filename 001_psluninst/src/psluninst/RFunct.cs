@@ -22,6 +22,10 @@ namespace psluninst
             {
                 return null;
             }
+            finally
+            {
+                rk2.Close();
+            }
         }
 
         public static string ReadValue(RegistryKey regGroup, string subKey, string keyName)
@@ -39,6 +43,10 @@ namespace psluninst
             {
                 return null;
             }
+            finally
+            {
+                rk2.Close();
+            }
         }
 
         public static void DeleteSubKeyTree(RegistryKey regGroup, string subKey, string keyName)
@@ -47,7 +55,11 @@ namespace psluninst
             {
                 RegistryKey rkSub = regGroup;
                 RegistryKey rk2 = rkSub.OpenSubKey(subKey + @"\" + keyName);
-                if (rk2 != null) rkSub.DeleteSubKeyTree(subKey + @"\" + keyName);
+                if (rk2 != null)
+                {
+                    rk2.Close();
+                    rkSub.DeleteSubKeyTree(subKey + @"\" + keyName);
+                }
             }
             catch (Exception)
             {
@@ -65,10 +77,13 @@ namespace psluninst
             try
             {
                 rk.SetValue(KeyName, Value);
-                rk.Close();
             }
             catch
             {
+            }
+            finally
+            {
+                rk.Close();
             }
         }
     }

@@ -151,8 +151,6 @@ namespace DordeZa
             try
             {
                 String val = readFromSubKey.GetValue(keyName).ToString();
-                // Closes the key handle once the value has been read, before returning it.
-                readFromSubKey.Close();
                 return val;
             }
             catch
