@@ -172,6 +172,19 @@ namespace Uninst.Tests
             Assert.Equal(@"C:\a", Get(wow + @"\Profiles\P\General", "ACAD"));
         }
 
+        // Another user's profile: a path under the admin's AppData, written as Windows writes it, gets that user's name.
+        [Fact]
+        public void OtherUsersProfile_GetsItsOwnNameInAppDataPaths()
+        {
+            string key = root + @"\AutoCAD\R18.2\A";
+            using (var k = Registry.Users.CreateSubKey(@"other\" + key + @"\Profiles\P\General"))
+                k.SetValue("ACAD", @"C:\Users\" + Environment.UserName + @"\AppData\Roaming\s;C:\IxdeRo EL\x");
+            typeof(Regfun).GetMethod("doAllprofilesLocalUsers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new[] { "P" }, "other", key });
+            using (var k = Registry.Users.OpenSubKey(@"other\" + key + @"\Profiles\P\General"))
+                Assert.Equal(@"C:\Users\other\AppData\Roaming\s", k.GetValue("ACAD"));
+            Registry.Users.DeleteSubKeyTree(@"other\" + root, false);
+        }
+
         public void Dispose()
         {
             Registry.CurrentUser.DeleteSubKeyTree(root, false);

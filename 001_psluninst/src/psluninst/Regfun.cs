@@ -54,9 +54,9 @@ namespace psluninst
         }
         public struct TOKEN_PRIVILEGES
         {
+            public int PrivilegeCount;
             public LUID Luid;
             public int Attributes;
-            public int PrivilegeCount;
         }
 
         //---------------------------------------------------------
@@ -159,11 +159,11 @@ namespace psluninst
             {
                 try
                 {
-                    RegLoadKey(HKEY_USERS, strUser, Environment.GetFolderPath(
+                    if (RegLoadKey(HKEY_USERS, strUser, Environment.GetFolderPath(
                                           Environment.SpecialFolder.Desktop)
                                          .Replace(Environment.UserName, strUser)
                                          .Replace("Desktop", "") +
-                                         "ntuser.dat");
+                                         "ntuser.dat") != 0) continue;
                 }
                 catch (Exception ex)
                 {
@@ -225,17 +225,18 @@ namespace psluninst
                     try
                     {
                         Value = RFunct.ReadValue(Registry.Users, subKey, temp);
+                        if (Value == null) continue;
                         arr = Value.Split(new Char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                         string str = "";
                         string path = "";
                         foreach (string s in arr)
                         {
                             path = s;
-                            if (path.Contains("appdata"))
+                            if (path.ToLower().Contains("appdata"))
                             {
                                 path = path.Replace(Environment.UserName, strUser);
                             }
-                            else if (path.Contains("application data"))
+                            else if (path.ToLower().Contains("application data"))
                             {
                                 path = path.Replace(Environment.UserName, strUser);
                             }
@@ -266,11 +267,14 @@ namespace psluninst
 
                  ("Win32_UserAccount", "Domain='" +
                Environment.UserDomainName.ToString().Replace("\\", "\\\\").Replace("'", "\\'") + "'");
-                ManagementObjectSearcher objOSDetails = new
-                   ManagementObjectSearcher(Sq);
-                foreach (ManagementObject objUsers in objOSDetails.Get())
+                using (ManagementObjectSearcher objOSDetails = new
+                   ManagementObjectSearcher(Sq))
+                using (ManagementObjectCollection objResults = objOSDetails.Get())
                 {
-                    localUsers.Add(objUsers["Name"].ToString());
+                    foreach (ManagementObject objUsers in objResults)
+                    {
+                        localUsers.Add(objUsers["Name"].ToString());
+                    }
                 }
             }
             catch (Exception exp)
