@@ -102,7 +102,7 @@ namespace psluninst
                     {
                         MessageBox.Show("Error : " + ex.Message, Vars.ELdirektVersion, 
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        break;
+                        Environment.Exit(0);
                     }
                 }
             }
