@@ -20,6 +20,9 @@ namespace TelmeNix{
             catch {
                 //we don't care
         }
+            finally {
+                key.Close();
+            }
     }
 
   /// <summary>
@@ -39,6 +42,9 @@ namespace TelmeNix{
         catch(Exception e){
           return null;
         }
+        finally{
+          key.Close();
+        }
     }
     
     public static string ReadValue(RegistryKey regGroup, string subKey, string keyName)
@@ -56,6 +62,9 @@ namespace TelmeNix{
         }
         catch{
           return null;
+        }
+        finally{
+          key.Close();
         }       
     }    
     
@@ -68,11 +77,13 @@ namespace TelmeNix{
 
         try{
           key.SetValue(KeyName, Value, RegistryValueKind.DWord);
-            key.Close();
         }
         catch {
             //we don't care
       }
+        finally{
+            key.Close();
+        }
     }
     
     
@@ -89,10 +100,12 @@ namespace TelmeNix{
 
           try{
               key.SetValue(KeyName, Value);
-              key.Close();
           }
           catch {
              //we don't care
+          }
+          finally{
+              key.Close();
           }
    }
   
@@ -108,7 +121,10 @@ namespace TelmeNix{
                 RegistryKey key = rootKey.OpenSubKey(subKey + @"\" + keyName);
 
                 if (key != null)
+                {
+                    key.Close();
                     rootKey.DeleteSubKeyTree(subKey + @"\" + keyName);
+                }
             }
             catch (Exception e)
             {
