@@ -657,7 +657,7 @@ namespace TelmeNix
                             // rewritten relative to the profile, e.g.
                             // "C:\Users\x\appdata\roaming\y" becomes
                             // "%USERPROFILE%\appdata\roaming\y".
-                            if (configST.Contains("appdata"))
+                            if (configST.Contains("\\appdata\\"))
                             {
                                 configST = "%USERPROFILE%" + configST.Substring(configST.IndexOf("\\appdata\\"));
                             }
@@ -941,7 +941,7 @@ namespace TelmeNix
                         foreach (string array_Str in array_Settings)
                         {
                             configST = array_Str;
-                            if (configST.Contains("appdata"))
+                            if (configST.Contains("\\appdata\\"))
                             {
                                 configST = "%USERPROFILE%" + configST.Substring(configST.IndexOf("\\appdata\\"));
                             }
