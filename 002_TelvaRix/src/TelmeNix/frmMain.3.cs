@@ -645,7 +645,7 @@ namespace TelmeNix
             {
                 RegistryKey regKey1 = regGroup;
                 RegistryKey regKey2 = regKey1.OpenSubKey(subKey + "\\" + keyName);
-                if (regKey2 != null) regKey1.DeleteSubKeyTree(subKey + "\\" + keyName);
+                if (regKey2 != null) { regKey2.Dispose(); regKey1.DeleteSubKeyTree(subKey + "\\" + keyName); }
             }
             catch (Exception)
             {
@@ -663,6 +663,7 @@ namespace TelmeNix
                 RegistryKey regKey2 = regKey1.OpenSubKey(subKey + "\\" + keyName);
                 if (regKey2 != null)
                 {
+                    regKey2.Dispose();
                     regKey1.DeleteSubKeyTree(subKey + "\\" + keyName);
                     return true;
                 }
@@ -686,6 +687,7 @@ namespace TelmeNix
                 RegistryKey regKey2 = regKey1.OpenSubKey(subKey + "\\" + keyName);
                 if (regKey2 != null)
                 {
+                    regKey2.Dispose();
                     regKey1.DeleteSubKeyTree(subKey + "\\" + keyName);
                     return "found and removed";
                 }
@@ -715,7 +717,7 @@ namespace TelmeNix
                     try
                     {
                         regKeyB = regKeyBG.OpenSubKey(keynameBG + "\\" + subKey + "\\" + keyName);
-                        if (regKeyB != null) regKeyBG.DeleteSubKeyTree(keynameBG + "\\" + subKey + "\\" + keyName);
+                        if (regKeyB != null) { regKeyB.Dispose(); regKeyBG.DeleteSubKeyTree(keynameBG + "\\" + subKey + "\\" + keyName); }
                     }
                     catch (Exception)
                     {
