@@ -40,7 +40,7 @@ namespace TelvaRix
         void HandleUnhandledException(Exception exception, string source)
         {
             var message = $"Unhandled exception ({source})";
-            message = string.Format("Unhandled exception {0}", exception.Message);
+            message = string.Format("{0} {1}", message, exception.Message);
             LogBL.WriteLog(exception.Message + " " + exception.StackTrace);
             // When getInstance returns null, the message falls back to a plain message box.
             if (UnInstallWindow.getInstance() != null)
@@ -72,9 +72,11 @@ namespace TelvaRix
                     Environment.Exit(0);
                 }
             }
-            catch (Exception)
+            catch (Exception exc)
             {
-                Environment.Exit(0);
+                LogBL.WriteLog(exc.Message + " " + exc.StackTrace);
+                MessageBox.Show("Error starting application " + exc.Message);
+                Environment.Exit(1);
             }
             CheckAlreadyInstalled();
             if (Vars.showlicterms)
@@ -97,7 +99,7 @@ namespace TelvaRix
 
         /// <summary>
         /// Argument 0 from GetCommandLineArgs is the program itself and is dropped; the rest are
-        /// joined with spaces. The runas verb with UseShellExecute requests elevation.
+        /// quoted where needed and joined with spaces. The runas verb with UseShellExecute requests elevation.
         /// Process.Start throws when the prompt is refused or the launch fails, and that gives
         /// false.
         /// </summary>
@@ -111,7 +113,7 @@ namespace TelvaRix
                 UseShellExecute = true,
                 WorkingDirectory = Environment.CurrentDirectory,
                 FileName = System.Windows.Forms.Application.ExecutablePath,
-                Arguments = string.Join(" ", parameters.ToArray()),
+                Arguments = string.Join(" ", parameters.Select(QuoteArgument).ToArray()),
                 Verb = "runas"
             };
 
@@ -124,6 +126,23 @@ namespace TelvaRix
             {
                 return false;
             }
+        }
+
+        private static string QuoteArgument(string arg)
+        {
+            if (arg.Length > 0 && arg.IndexOfAny(new[] { ' ', '\t', '"' }) < 0) return arg;
+            var sb = new System.Text.StringBuilder("\"");
+            int backslashes = 0;
+            foreach (char c in arg)
+            {
+                if (c == '\\') { backslashes++; continue; }
+                if (c == '"') sb.Append('\\', backslashes * 2 + 1);
+                else sb.Append('\\', backslashes);
+                sb.Append(c);
+                backslashes = 0;
+            }
+            sb.Append('\\', backslashes * 2);
+            return sb.Append('"').ToString();
         }
 
         private void CheckAlreadyInstalled()
