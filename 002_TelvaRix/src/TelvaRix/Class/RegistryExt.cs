@@ -299,8 +299,9 @@ namespace TelvaRix.Class
 
             try
             {
-                FileStream curFile = chkFile.OpenWrite();
-                Stream curStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".BranddirektLT." + fileName);
+                using (FileStream curFile = chkFile.OpenWrite())
+                using (Stream curStream = curAssembly.GetManifestResourceStream(Vars.setupname + ".BranddirektLT." + fileName))
+                {
                 byte[] curByte = new byte[0x1000];
                 int readSize;
 
@@ -311,6 +312,7 @@ namespace TelvaRix.Class
 
                 curFile.Close();
                 curStream.Close();
+                }
             }
             catch (Exception exc)
             {
