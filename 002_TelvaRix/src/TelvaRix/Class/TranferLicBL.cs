@@ -73,7 +73,7 @@ namespace TelvaRix.Class
                 }
                 finally
                 {
-                    File.SetAttributes(sysFile.FullName, FileAttributes.Hidden);
+                    if (File.Exists(sysFile.FullName)) File.SetAttributes(sysFile.FullName, FileAttributes.Hidden);
                     string fileName1 = Path.Combine(appDataPath, Vars.vvsfilename + "UI.dll");
                     File.Delete(fileName1);
                 }
@@ -107,7 +107,7 @@ namespace TelvaRix.Class
                 finally
                 {
                     File.SetAttributes(sysFile.FullName, FileAttributes.Hidden);
-                    string fileName1 = Path.Combine(Vars.IxdeRopath, Vars.vvsfilename + "UI.dll");
+                    string fileName1 = Path.Combine(Vars.GetUserAppDataPath(), Vars.vvsfilename + "UI.dll");
                     File.Delete(fileName1);
                 }
             }
@@ -126,11 +126,9 @@ namespace TelvaRix.Class
                 chkFile.Directory.Create();
             }
 
-            try
+            using (FileStream curFile = chkFile.OpenWrite())
+            using (Stream curStream = curAssembly.GetManifestResourceStream("TelvaRix.Class." + fileName))
             {
-                FileStream curFile = chkFile.OpenWrite();
-                Stream curStream = curAssembly.GetManifestResourceStream("TelvaRix.Class." + fileName);
-
                 byte[] curByte = new byte[0x1000];
                 int readSize;
 
@@ -141,9 +139,6 @@ namespace TelvaRix.Class
 
                 curFile.Close();
                 curStream.Close();
-            }
-            catch (Exception e1)
-            {
             }
         }
 
