@@ -615,7 +615,8 @@ namespace TelvaRix
                     LogBL.WriteLog("Kopiera filer: " + @Vars.IxdeRopath.ToString() + "\\" + name + "...");
 #endregion
                     AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer: " + @Vars.IxdeRopath.ToString() + "\\" + name);
-                    thread2 = new Thread(() => SetProgressBarValue(uiprogress.progressBar1, ((double)i) / ((double)Files.Length) * 100));
+                    int progressIndex = i;
+                    thread2 = new Thread(() => SetProgressBarValue(uiprogress.progressBar1, ((double)progressIndex) / ((double)Files.Length) * 100));
                     thread2.Start();
                     i = i + 1;
                     thread2 = new Thread(() => UpdateProgressLayout(uiprogress));
@@ -738,7 +739,7 @@ namespace TelvaRix
                         }
                         AppendToRichTextBox(uiprogress.richtbk_Progress, "Extracting arx files ");
 
-                        string x = string.Empty;
+                        string x = null;
                         FileInfo fi_acad2012 = new FileInfo(str[1] + "\\Support\\" + lspFile);
                         try
                         {
@@ -778,7 +779,7 @@ namespace TelvaRix
                         sw.WriteLine("    )");
                         sw.WriteLine("  )");
 
-                        sw.WriteLine(" (if (= (substr (ver) 13 4) \"2014\") (setvar \"SECURELOAD\" 0)) ");
+                        sw.WriteLine(" (if (and (= (substr (ver) 13 4) \"2014\") (not (vl-string-search (strcase \"" + replacePath + "\") (strcase (getvar \"TRUSTEDPATHS\"))))) (setvar \"TRUSTEDPATHS\" (strcat (getvar \"TRUSTEDPATHS\") \";\" \"" + replacePath + "\"))) ");
                         sw.WriteLine("(setq loaded (menugroup \"brandd\"))");
 
                         sw.WriteLine("(if (= loaded nil)");
@@ -810,7 +811,7 @@ namespace TelvaRix
                         sw.Close();
                         f2.CopyTo(str[1] + "\\" + Vars.vvsfilename + "_acad.lsp", true);
 
-                        if (!x.ToLower().Contains(@"(load """ + str[1].Replace("\\", "\\\\").ToLower() + "\\\\" + Vars.vvsfilename.ToLower() + "_acad.lsp\")"))
+                        if (x != null && !x.ToLower().Contains(@"(load """ + str[1].Replace("\\", "\\\\").ToLower() + "\\\\" + Vars.vvsfilename.ToLower() + "_acad.lsp\")"))
                         {
                             using (FileStream fs = new FileStream(str[1] + "\\Support\\" + lspFile, FileMode.Create))
                             {
@@ -1036,13 +1037,13 @@ namespace TelvaRix
 
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.Load(Vars.IxdeRopath.ToString() + "\\brandui.exe.config");
-                    if (str[1].ToLower().Contains("zwcad"))
+                    if (str[2].ToLower().Contains("zwcad"))
                     {
                         xmlDoc.GetElementsByTagName("add")[0].Attributes["value"].Value = "zwcad";
                     }
                     else
                     {
-                        xmlDoc.GetElementsByTagName("add")[0].Attributes["value"].Value = str[1].ToLower().Contains("progecad") ? "icad" : "acad";
+                        xmlDoc.GetElementsByTagName("add")[0].Attributes["value"].Value = str[2].ToLower().Contains("progecad") ? "icad" : "acad";
                     }
                     xmlDoc.GetElementsByTagName("add")[1].Attributes["value"].Value = Vars.IxdeRopath.ToString();
                     xmlDoc.Save(Vars.IxdeRopath.ToString() + "\\brandui.exe.config");
@@ -1050,9 +1051,10 @@ namespace TelvaRix
 
                     if (Vars.Is64BitOperatingSystem && !str[2].ToLower().Contains("wow6432node"))
                     {
-                        if (!(File.Exists(Vars.IxdeRopath.ToString() + "\\brandui.exe")) && !(File.Exists(Vars.IxdeRopath.ToString() + "\\iutility.dll")))
+                        if (!(File.Exists(Vars.IxdeRopath.ToString() + "\\brandui.exe")))
                         {
                             File.Move(Vars.IxdeRopath.ToString() + "\\branduix64.exe",Vars.IxdeRopath.ToString() + "\\brandui.exe");
+                            File.Delete(Vars.IxdeRopath.ToString() + "\\iutility.dll");
                             File.Move(Vars.IxdeRopath.ToString() + "\\iutilityx64.dll",Vars.IxdeRopath.ToString() + "\\iutility.dll");
                             LogBL.WriteLog("branduix64.exe renamed to  brandui.exe");
                             LogBL.WriteLog("iutilityx64.dll renamed to  iutility.dll");                           
@@ -1098,6 +1100,7 @@ namespace TelvaRix
 
                     if (str[2].ToLower().Contains("progecad"))
                     {
+                        readRes(Vars.brandfilename + "_ICAD.mnu", @Vars.IxdeRopath.ToString(), curAssembly);
                         File.Move(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ICAD.mnu", Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + ".mnu");
                         if (File.Exists(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ACAD.mnu"))
                             File.Delete(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ACAD.mnu");
@@ -1105,6 +1108,7 @@ namespace TelvaRix
                     }
                     else
                     {
+                        readRes(Vars.brandfilename + "_ACAD.mnu", @Vars.IxdeRopath.ToString(), curAssembly);
                         File.Move(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ACAD.mnu", Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + ".mnu");
                         if (File.Exists(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ICAD.mnu"))
                             File.Delete(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ICAD.mnu");
@@ -1118,7 +1122,12 @@ namespace TelvaRix
                             File.Copy(System.Windows.Forms.Application.ExecutablePath, setupfile.FullName, true);
                         }
                     }
-                    catch (Exception) { }
+                    catch (Exception ex)
+                    {
+                        LogBL.WriteLog(ex.Message + " " + ex.StackTrace + " copy " + Vars.IxdeRopath.ToString() + "\\TelvaRix.exe");
+                        MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        return false;
+                    }
                     if (File.Exists(Vars.IxdeRopath.ToString() + "\\brandui.exe"))
                     {
                         File.Delete(Vars.IxdeRopath.ToString() + "\\brandui.exe");
@@ -1141,6 +1150,7 @@ namespace TelvaRix
                     }
                 }
                 Thread thread5 = new Thread(() => UpdateProgress(uiprogress.lbl_Progress, "Copying File: " + Vars.vvsfilename + ".in..."));
+                thread5.Start();
                 if (pathname.Count > 0)
                 {
                     FileInfo finh = new FileInfo(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + ".in");
@@ -1155,14 +1165,17 @@ namespace TelvaRix
                 LogBL.WriteLog("Generated " + Vars.vvsfilename + ".in");
 
                 thread5 = new Thread(() => UpdateProgress(uiprogress.lbl_Progress, "Writing Registry info...."));
+                thread5.Start();
                 AppendToRichTextBox(uiprogress.richtbk_Progress, "Writing Registry info....");
                 doRegister();
 
                 return true;
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogBL.WriteLog(ex.Message + " " + ex.StackTrace);
+                MessageBox.Show(ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return false;
             }
         }
@@ -1208,9 +1221,10 @@ namespace TelvaRix
                 }
             }
 
+            FileStream writer = null;
             try
             {
-                FileStream writer = f.OpenWrite();
+                writer = f.OpenWrite();
                 Stream reader = curAssembly.GetManifestResourceStream("TelvaRix.BranddirektLT." + fileName);
                 if (fileName.ToLower().EndsWith(".dwg") && reader == null)
                 {
@@ -1231,6 +1245,8 @@ namespace TelvaRix
             }
             catch (Exception ex)
             {
+                if (writer != null)
+                    writer.Close();
                       MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return;
             }
