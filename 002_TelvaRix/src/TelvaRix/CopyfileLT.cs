@@ -1345,8 +1345,6 @@ namespace TelvaRix
                     System.IO.File.Copy(Vars.IxdeRopath.ToString() + @"\" + Vars.vvsfilename + "UI.exe.config", vals[1] + @"\" + Vars.vvsfilename + "UI.exe.config", true);
                     System.IO.File.Copy(Vars.IxdeRopath.ToString() + @"\" + Vars.vvsfilename + "UI.exe", vals[1] + @"\" + Vars.vvsfilename + "UI.exe", true);
 
-                    System.IO.File.Delete(Vars.IxdeRopath.ToString() + @"\IxdeRoRegisterEL.exe");
-
                     try
                     {
                         FileInfo fi = new FileInfo(Vars.IxdeRopath.ToString() + @"\TelvaRix.exe");
@@ -1360,6 +1358,7 @@ namespace TelvaRix
                     catch (Exception) { }
 
                 }
+                System.IO.File.Delete(Vars.IxdeRopath.ToString() + @"\IxdeRoRegisterEL.exe");
 
                 for (int i = 0; i < Vars.PrintStyleFolder.Count; i++)
                 {
@@ -2409,6 +2408,7 @@ namespace TelvaRix
                         catch (System.Exception e)
                         {
                         }
+                        keySet1.Close();
                     }
 
                 }
