@@ -715,13 +715,13 @@ namespace TelvaRix
                     XmlDocument doc = new XmlDocument();
 
                     doc.Load(Vars.IxdeRopath.ToString() + "\\brandui.exe.config");
-                    if (arr[1].ToLower().Contains("zwcad"))
+                    if (arr[2].ToLower().Contains("zwcad"))
                     {
                         doc.GetElementsByTagName("add")[0].Attributes["value"].Value = "zwcad";
                     }
                     else
                     {
-                        doc.GetElementsByTagName("add")[0].Attributes["value"].Value = arr[1].ToLower().Contains("progecad") ? "icad" : "acad";
+                        doc.GetElementsByTagName("add")[0].Attributes["value"].Value = arr[2].ToLower().Contains("progecad") ? "icad" : "acad";
                     }
                     doc.GetElementsByTagName("add")[1].Attributes["value"].Value = Vars.IxdeRopath.ToString();
                     doc.Save(Vars.IxdeRopath.ToString() + "\\brandui.exe.config");
@@ -777,11 +777,13 @@ namespace TelvaRix
 
                     if (arr[2].ToLower().Contains("progecad"))
                     {
+                        if (!File.Exists(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ICAD.mnu")) readRes(Vars.brandfilename + "_ICAD.mnu", Vars.IxdeRopath.ToString(), curAssembly);
                         File.Move(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ICAD.mnu", Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + ".mnu");
                         if (File.Exists(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ACAD.mnu")) File.Delete(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ACAD.mnu");
                     }
                     else
                     {
+                        if (!File.Exists(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ACAD.mnu")) readRes(Vars.brandfilename + "_ACAD.mnu", Vars.IxdeRopath.ToString(), curAssembly);
                         File.Move(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ACAD.mnu", Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + ".mnu");
                         if (File.Exists(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ICAD.mnu")) File.Delete(Vars.IxdeRopath.ToString() + "\\" + Vars.brandfilename + "_ICAD.mnu");
                     }
@@ -926,13 +928,17 @@ namespace TelvaRix
                 Byte[] buffer = new Byte[4096];
                 Int32 bytesRead;
 
-                while ((bytesRead = manifestResourceStream.Read(buffer, 0, 4096)) > 0)
+                try
                 {
-                    os.Write(buffer, 0, bytesRead);
+                    while ((bytesRead = manifestResourceStream.Read(buffer, 0, 4096)) > 0)
+                    {
+                        os.Write(buffer, 0, bytesRead);
+                    }
                 }
-
-
-                os.Close();
+                finally
+                {
+                    os.Close();
+                }
                 manifestResourceStream.Close();
             }
             catch (Exception E)
@@ -979,13 +985,17 @@ namespace TelvaRix
                 Byte[] buffer = new Byte[4096];
                 Int32 bytesRead;
 
-                while ((bytesRead = manifestResourceStream.Read(buffer, 0, 4096)) > 0)
+                try
                 {
-                    os.Write(buffer, 0, bytesRead);
+                    while ((bytesRead = manifestResourceStream.Read(buffer, 0, 4096)) > 0)
+                    {
+                        os.Write(buffer, 0, bytesRead);
+                    }
                 }
-
-
-                os.Close();
+                finally
+                {
+                    os.Close();
+                }
                 manifestResourceStream.Close();
             }
             catch (Exception E)
@@ -1035,13 +1045,17 @@ namespace TelvaRix
                 Byte[] buffer = new Byte[4096];
                 Int32 bytesRead;
 
-                while ((bytesRead = manifestResourceStream.Read(buffer, 0, 4096)) > 0)
+                try
                 {
-                    os.Write(buffer, 0, bytesRead);
+                    while ((bytesRead = manifestResourceStream.Read(buffer, 0, 4096)) > 0)
+                    {
+                        os.Write(buffer, 0, bytesRead);
+                    }
                 }
-
-
-                os.Close();
+                finally
+                {
+                    os.Close();
+                }
                 manifestResourceStream.Close();
             }
             catch (Exception E)
@@ -1090,13 +1104,17 @@ namespace TelvaRix
                 Byte[] buffer = new Byte[4096];
                 Int32 bytesRead;
 
-                while ((bytesRead = manifestResourceStream.Read(buffer, 0, 4096)) > 0)
+                try
                 {
-                    os.Write(buffer, 0, bytesRead);
+                    while ((bytesRead = manifestResourceStream.Read(buffer, 0, 4096)) > 0)
+                    {
+                        os.Write(buffer, 0, bytesRead);
+                    }
                 }
-
-
-                os.Close();
+                finally
+                {
+                    os.Close();
+                }
                 manifestResourceStream.Close();
             }
             catch (Exception E)
@@ -1143,13 +1161,17 @@ namespace TelvaRix
                 Byte[] buffer = new Byte[4096];
                 Int32 bytesRead;
 
-                while ((bytesRead = manifestResourceStream.Read(buffer, 0, 4096)) > 0)
+                try
                 {
-                    os.Write(buffer, 0, bytesRead);
+                    while ((bytesRead = manifestResourceStream.Read(buffer, 0, 4096)) > 0)
+                    {
+                        os.Write(buffer, 0, bytesRead);
+                    }
                 }
-
-
-                os.Close();
+                finally
+                {
+                    os.Close();
+                }
                 manifestResourceStream.Close();
             }
             catch (Exception E)
