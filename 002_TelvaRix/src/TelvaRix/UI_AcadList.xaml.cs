@@ -97,6 +97,8 @@ namespace TelvaRix
             {
                 Vars.IxdeRopath = "";
             }
+             if (rk != null)
+                 rk.Close();
              #endregion
                         
                         #region IxdeRo path
@@ -276,7 +278,7 @@ namespace TelvaRix
             String Reg2 = RFunct.ReadValue(Registry.CurrentUser, Vars.HKEY_CURRENT_USER_SETTINGS, "Install");
             // The later checks override the earlier ones. A known earlier install path locks the
             // folder again. A missing uninstall key or "Install" value always unlocks it.
-            if (Vars.AlreadyRegistered != null && Vars.AlreadyRegistered == "true")
+            if (Vars.AlreadyRegistered != null && Vars.AlreadyRegistered.ToLower() == "true")
             {
                 if (Vars.UnInstalledIxdeRoPath != null && Vars.UnInstalledIxdeRoPath != String.Empty)
                 {
@@ -299,6 +301,8 @@ namespace TelvaRix
                 btn_Browse.IsEnabled = true;
                 txt_path.IsEnabled = true;
             }
+            if (rk != null)
+                rk.Close();
 
             #endregion
 
@@ -350,16 +354,22 @@ namespace TelvaRix
         }
 
         /// <summary>
-        /// Forces exactly one trailing backslash and collapses doubled ones. Setting Text here
-        /// raises TextChanged again. The second pass finds the text already ending in "\" and sets
-        /// the same value, so the recursion stops.
+        /// Forces exactly one trailing backslash and collapses doubled ones, except a leading
+        /// pair. Setting Text here raises TextChanged again. The second pass finds nothing to
+        /// change and sets nothing, so the recursion stops.
         /// </summary>
         private void txt_path_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (!txt_path.Text.EndsWith("\\"))
-                txt_path.Text = txt_path.Text.Replace("\\\\", "\\") + "\\";
-            else
-                txt_path.Text = txt_path.Text.Replace("\\\\", "\\");
+            string prefix = txt_path.Text.StartsWith("\\\\") ? "\\" : "";
+            string newText = prefix + txt_path.Text.Replace("\\\\", "\\");
+            if (!newText.EndsWith("\\"))
+                newText = newText + "\\";
+            if (txt_path.Text != newText)
+            {
+                int caret = txt_path.CaretIndex;
+                txt_path.Text = newText;
+                txt_path.CaretIndex = Math.Min(caret, newText.Length);
+            }
 
             Vars.IxdeRopath = txt_path.Text.ToString();
         }
