@@ -84,7 +84,8 @@ namespace TelvaRix
             if (process.Length == 0)
             {
                 _dockPanel1.Children.Clear();
-                _dockPanel1.Children.Add(_uielement);
+                if (_uielement != null)
+                    _dockPanel1.Children.Add(_uielement);
 
 
                 MainWindow.getInstance().btn_Back.Visibility = this.btn_Back_sts;
