@@ -84,12 +84,12 @@ namespace TelvaRix
                 // Opening the registry key
                 RegistryKey rk = Registry.CurrentUser;
                 // Open a subKey as read-write
-                RegistryKey sk1 = rk.CreateSubKey(regPath);
+                RegistryKey sk1 = rk.OpenSubKey(regPath, true);
                 // If the RegistrySubKey doesn't exist -> (null)
                 if (sk1 == null)
                     return true;
                 else
-                    sk1.DeleteValue(KeyName);
+                    using (sk1) sk1.DeleteValue(KeyName);
 
                 return true;
             }
