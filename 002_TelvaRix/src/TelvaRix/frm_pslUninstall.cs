@@ -25,7 +25,7 @@ namespace TelvaRix
             
            using (frmYesNo _frmYesNo = new frmYesNo())
             {
-                _frmYesNo.ShowDialog(MainWindow.getInstance().dockPanel1);
+                dialogResult = _frmYesNo.ShowDialog(MainWindow.getInstance().dockPanel1);
             }
             
             // Uninstalling goes on only when dialogResult equals Yes.
@@ -128,7 +128,7 @@ namespace TelvaRix
                         System.Windows.Forms.MessageBox.Show("Innan avinstallation av " + Vars.vvscaption + " kan utföras måste " + strProductName + " stängas.");
                         Vars.UnInstallResult = false;
                         this.Close();
-                        break;
+                        return;
                     }
                     catch (System.UnauthorizedAccessException)
                     {
@@ -179,7 +179,7 @@ namespace TelvaRix
                             System.Windows.Forms.MessageBox.Show("Innan avinstallation av " + Vars.vvscaption + " kan utföras måste " + strProductName + " stängas.");
                             Vars.UnInstallResult = false;
                             this.Close();
-                            break;
+                            return;
                         }
                         catch (System.UnauthorizedAccessException)
                         {
@@ -351,7 +351,7 @@ namespace TelvaRix
                         System.Windows.Forms.MessageBox.Show("Innan avinstallation av " + Vars.vvscaption + " kan utföras måste " + strProductName + " stängas.");
                         Vars.UnInstallResult = false;
                         this.Close();
-                        break;
+                        return;
                     }
                     catch (System.UnauthorizedAccessException)
                     {
