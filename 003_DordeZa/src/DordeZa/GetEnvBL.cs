@@ -707,11 +707,13 @@ namespace DordeZa
                     return;
                 }
                 var field2 = field1.FirstOrDefault();
-                // EKOPPLA is the one boolean setting. Its VALUE must read true or false (case and
-                // surrounding spaces are ignored), because Convert.ToBoolean accepts no other
-                // text. All other settings are stored as strings.
+                // EKOPPLA is the one boolean setting. An empty value, left when the lookup is
+                // skipped or fails, is taken as false, matching the appended default. Otherwise
+                // its VALUE must read true or false (case and surrounding spaces are ignored),
+                // because Convert.ToBoolean accepts no other text. All other settings are stored
+                // as strings.
                 if (variablename == "EKOPPLAENV")
-                    field2.SetValue(to, Convert.ToBoolean(value1.ToString()));
+                    field2.SetValue(to, value1.Length == 0 ? false : Convert.ToBoolean(value1.ToString()));
                 else
                     field2.SetValue(to, value1.ToString());
             }
