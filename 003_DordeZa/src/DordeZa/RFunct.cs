@@ -36,6 +36,10 @@ namespace DordeZa
             {
                 return null;
             }
+            finally
+            {
+                readFromSubKey.Close();
+            }
         }
 
         /// <summary>
@@ -57,6 +61,10 @@ namespace DordeZa
             {
                 return null;
             }
+            finally
+            {
+                readFromSubKey.Close();
+            }
         }
 
         /// <summary>
@@ -75,10 +83,11 @@ namespace DordeZa
                 // With DWord kind, Value must convert to a 32-bit integer. A value like "abc"
                 // throws, the catch swallows it, and nothing is written.
                 CreateSubKey.SetValue(KeyName, Value, RegistryValueKind.DWord);
-                CreateSubKey.Close();
             }
             catch
             { return; }
+            finally
+            { CreateSubKey.Close(); }
         }
 
         /// <summary>
@@ -95,10 +104,11 @@ namespace DordeZa
                 // Without a kind, SetValue picks one from the runtime type: int becomes DWord,
                 // string becomes String, string[] becomes MultiString and byte[] becomes Binary.
                 CreateSubKey.SetValue(KeyName, Value);
-                CreateSubKey.Close();
             }
             catch
             { return; }
+            finally
+            { CreateSubKey.Close(); }
         }
 
         /// <summary>
@@ -113,7 +123,10 @@ namespace DordeZa
                 // path is missing. Any other failure, such as access denied, is swallowed.
                 RegistryKey subKeyTree = group.OpenSubKey(subKey + @"\" + keyName);
                 if (subKeyTree != null)
+                {
+                    subKeyTree.Close();
                     group.DeleteSubKeyTree(subKey + @"\" + keyName);
+                }
             }
             catch (Exception)
             {
@@ -156,6 +169,10 @@ namespace DordeZa
             catch
             {
                 return null;
+            }
+            finally
+            {
+                readFromSubKey.Close();
             }
         }
     }
