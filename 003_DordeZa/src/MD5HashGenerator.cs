@@ -110,6 +110,10 @@ class MD5HashGenerator
             Console.WriteLine("Hash has not been generated.");
             return null;
         }
+        finally
+        {
+            md5.Dispose();
+        }
     }
     private static readonly object locker=new object();
 }
