@@ -28,6 +28,10 @@ namespace TelvaRix
             {
                 return null;
             }
+            finally
+            {
+                tmpK.Close();
+            }
         }
 
         public static string ReadValue(RegistryKey regGroup, string subKey, string keyName)
@@ -46,6 +50,10 @@ namespace TelvaRix
             {
                 return null;
             }
+            finally
+            {
+                tmpK.Close();
+            }
         }
 
         #endregion
@@ -62,10 +70,13 @@ namespace TelvaRix
             {
                 // Value must fit a 32-bit DWORD. Any failure is silently dropped.
                 tmpKeyG.SetValue(KeyName, Value, RegistryValueKind.DWord);
-                tmpKeyG.Close();
             }
             catch
             {
+            }
+            finally
+            {
+                tmpKeyG.Close();
             }
 
         }
@@ -138,7 +149,10 @@ namespace TelvaRix
                 // key.
                 RegistryKey exist = tmpK.OpenSubKey(subKey + "\\" + keyName);
                 if (exist != null)
+                {
+                    exist.Close();
                     tmpK.DeleteSubKeyTree(subKey + "\\" + keyName);
+                }
             }
             catch (Exception)
             {
@@ -159,6 +173,10 @@ namespace TelvaRix
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                tmpKeyG.Close();
             }
         }
 
@@ -184,12 +202,15 @@ namespace TelvaRix
             try
             {
                 string val = sub.GetValue(keyName).ToString();
-                sub.Close();
                 return val;
             }
             catch
             {
                 return null;
+            }
+            finally
+            {
+                sub.Close();
             }
         }
     }
