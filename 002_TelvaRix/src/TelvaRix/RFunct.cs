@@ -38,6 +38,10 @@ namespace TelvaRix
             {
                 return new string[0];
             }
+            finally
+            {
+                key.Close();
+            }
         }
 
         public static string[] ReadSubKeys(RegistryKey regGroup, string subKey)
@@ -57,6 +61,10 @@ namespace TelvaRix
             {
                 return null;
             }
+            finally
+            {
+                surkey.Close();
+            }
 
         }
 
@@ -74,6 +82,10 @@ namespace TelvaRix
             {
                 return null;
             }
+            finally
+            {
+                key.Close();
+            }
         }
 
         public static void WriteDWordValue(RegistryKey regGroup, string subKey, string KeyName, Object Value)
@@ -86,10 +98,13 @@ namespace TelvaRix
             try
             {
                 key.SetValue(KeyName, Value, RegistryValueKind.DWord);
-                key.Close();
             }
             catch
             {
+            }
+            finally
+            {
+                key.Close();
             }
         }
 
@@ -102,10 +117,13 @@ namespace TelvaRix
             try
             {
                 key.SetValue(KeyName, Value);
-                key.Close();
             }
             catch
             {
+            }
+            finally
+            {
+                key.Close();
             }
         }
 
@@ -135,10 +153,13 @@ namespace TelvaRix
                 try
                 {
                     key.SetValue(KeyName, Value);
-                    key.Close();
                 }
                 catch
                 {
+                }
+                finally
+                {
+                    key.Close();
                 }
             }
         }
@@ -151,7 +172,10 @@ namespace TelvaRix
                 RegistryKey surkey = key.OpenSubKey(subKey + "\\" + keyName);
 
                 if (surkey != null)
+                {
+                    surkey.Close();
                     key.DeleteSubKeyTree(subKey + "\\" + keyName);
+                }
             }
             catch (Exception)
             {
@@ -170,6 +194,10 @@ namespace TelvaRix
             }
             catch
             {
+            }
+            finally
+            {
+                key.Close();
             }
         }
         internal static string ReadValueHKUser(string sid, string subKey, string keyName)
@@ -195,12 +223,15 @@ namespace TelvaRix
             try
             {
                 string text = user.GetValue(keyName).ToString();
-                user.Close();
                 return text;
             }
             catch
             {
                 return null;
+            }
+            finally
+            {
+                user.Close();
             }
         }
     }

@@ -89,10 +89,13 @@ namespace TelvaRix
             try
             {
                 tmpKeyG.SetValue(KeyName, Value);
-                tmpKeyG.Close();
             }
             catch
             {
+            }
+            finally
+            {
+                tmpKeyG.Close();
             }
 
         }
@@ -126,10 +129,13 @@ namespace TelvaRix
                 try
                 {
                     tmpKeyG.SetValue(KeyName, Value);
-                    tmpKeyG.Close();
                 }
                 catch
                 {
+                }
+                finally
+                {
+                    tmpKeyG.Close();
                 }
             }
 
