@@ -839,7 +839,7 @@ namespace TelvaRix
                         readResDestZW("Interop.ZWCAD.dll", Vars.IxdeRopath.ToString() + "\\Interop.ZWCAD.dll", curAssembly);
                         AppendToRichTextBox(uiprogress.richtbk_Progress, "Extracting arx files ");
 
-                      string x = string.Empty;
+                      string x = null;
                         FileInfo fi_acad2012 = new FileInfo(str[1] + "\\Support\\" + lspFile);
                         try
                         {
@@ -877,7 +877,7 @@ namespace TelvaRix
                         sw.WriteLine("        (close unloadfile)");
                         sw.WriteLine("    )");
                         sw.WriteLine("  )");
-                        sw.WriteLine(" (if (= (substr (ver) 13 4) \"2014\") (setvar \"SECURELOAD\" 0)) ");
+                        sw.WriteLine(" (if (and (= (substr (ver) 13 4) \"2014\") (not (vl-string-search (strcase \"" + replacePath + "\") (strcase (getvar \"TRUSTEDPATHS\"))))) (setvar \"TRUSTEDPATHS\" (strcat (getvar \"TRUSTEDPATHS\") \";\" \"" + replacePath + "\"))) ");
                         sw.WriteLine("(setq loaded (menugroup \"brandd\"))");
 
                         sw.WriteLine("(if (= loaded nil)");
@@ -899,7 +899,7 @@ namespace TelvaRix
                         sw.Close();
                         f2.CopyTo(str[1] + "\\" + Vars.vvsfilename + "_zcad.lsp", true);
 
-                        if (!x.ToLower().Contains(@"(load """ + str[1].Replace("\\", "\\\\").ToLower() + Vars.vvsfilename.ToLower() + "_zcad.lsp\")"))
+                        if (x != null && !x.ToLower().Contains(@"(load """ + str[1].Replace("\\", "\\\\").ToLower() + Vars.vvsfilename.ToLower() + "_zcad.lsp\")"))
                         {                                                
                             using (FileStream fs = new FileStream(str[1] + "\\Support\\" + lspFile, FileMode.Create))
                             {                                                                               
@@ -1280,9 +1280,10 @@ namespace TelvaRix
                 }
             }
 
+            FileStream writer = null;
             try
             {
-                FileStream writer = f.OpenWrite();
+                writer = f.OpenWrite();
                 Stream reader = curAssembly.GetManifestResourceStream(fileName);
                 byte[] byteBuffer = new byte[4096];
                 int bytesRead;
@@ -1295,6 +1296,8 @@ namespace TelvaRix
             }
             catch (Exception ex)
             {
+                if (writer != null)
+                    writer.Close();
                     MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -1327,9 +1330,10 @@ namespace TelvaRix
                 }
             }
 
+            FileStream writer = null;
             try
             {
-                FileStream writer = f.OpenWrite();
+                writer = f.OpenWrite();
                 Stream reader = curAssembly.GetManifestResourceStream("TelvaRix.zwcad."+fileName);
                 byte[] byteBuffer = new byte[4096];
                 int bytesRead;
@@ -1342,6 +1346,8 @@ namespace TelvaRix
             }
             catch (Exception ex)
             {
+                if (writer != null)
+                    writer.Close();
                 MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -1373,9 +1379,10 @@ namespace TelvaRix
                 }
             }
 
+            FileStream writer = null;
             try
             {
-                FileStream writer = f.OpenWrite();
+                writer = f.OpenWrite();
                 Stream reader = curAssembly.GetManifestResourceStream("TelvaRix.acad2015." + fileName);
                 byte[] byteBuffer = new byte[4096];
                 int bytesRead;
@@ -1388,6 +1395,8 @@ namespace TelvaRix
             }
             catch (Exception ex)
             {
+                if (writer != null)
+                    writer.Close();
                 MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -1421,9 +1430,10 @@ namespace TelvaRix
                 }
             }
 
+            FileStream writer = null;
             try
             {
-                FileStream writer = f.OpenWrite();
+                writer = f.OpenWrite();
                 Stream reader = curAssembly.GetManifestResourceStream("TelvaRix.Class." + fileName);
                 byte[] byteBuffer = new byte[4096];
                 int bytesRead;
@@ -1436,6 +1446,8 @@ namespace TelvaRix
             }
             catch (Exception ex)
             {
+                if (writer != null)
+                    writer.Close();
                 MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
