@@ -282,7 +282,8 @@ namespace TelvaRix
 
                     LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + "\\" + name + "...");
 
-                    newThread = new Thread(() => SetProgressBarValue(progressbar, (count * 100d / Files.Length) * 1d));
+                    int progressIndex = count;
+                    newThread = new Thread(() => SetProgressBarValue(progressbar, (progressIndex * 100d / Files.Length) * 1d));
                     newThread.Start();
 
                     count = count + 1;
@@ -409,7 +410,7 @@ namespace TelvaRix
                             }
                         }                                                        
 
-                        string str = string.Empty;
+                        string str = null;
                         Boolean upd = false;
                         StringBuilder sb = new StringBuilder();
                         FileInfo fi0 = new FileInfo(arr[1] + "\\Support\\" + supportpath);
@@ -453,7 +454,7 @@ namespace TelvaRix
                         sw0.WriteLine("        (close unloadfile)");
                         sw0.WriteLine("    )");
                         sw0.WriteLine("  )");
-                        sw0.WriteLine(" (if (= (substr (ver) 13 4) \"2014\") (setvar \"SECURELOAD\" 0)) ");
+                        sw0.WriteLine(" (if (and (= (substr (ver) 13 4) \"2014\") (not (vl-string-search (strcase \"" + suppath + "\") (strcase (getvar \"TRUSTEDPATHS\"))))) (setvar \"TRUSTEDPATHS\" (strcat (getvar \"TRUSTEDPATHS\") \";\" \"" + suppath + "\"))) ");
                         sw0.WriteLine("(setq loaded (menugroup \"brandd\"))");
                         sw0.WriteLine("(if (= loaded nil)");
                         sw0.WriteLine("(if (and (findfile \"" + arr[1].Replace("\\", "\\\\") + "\\\\brandui.exe\") (findfile \"" + suppath + Vars.vvsfilename + ".mnu\")) (command \"_menuload\" \"" + suppath + Vars.vvsfilename + ".mnu\") (if (or (= (findfile \"" + arr[1].Replace("\\", "\\\\") + "\\\\brandui.exe\") nil) (= (findfile \"" + suppath + Vars.vvsfilename  + ".cuix\") nil)) (command \"_menuunload\" \"brandd\")))");
@@ -485,7 +486,7 @@ namespace TelvaRix
 
                         fi1.CopyTo(arr[1] + "\\" + Vars.vvsfilename + "_acad.lsp", true);
 
-                        if (!str.ToLower().Contains("(load \"" + arr[1].Replace("\\", "\\\\").ToLower() + "\\\\" + Vars.vvsfilename.ToLower() + "_acad.lsp\")"))
+                        if (str != null && !str.ToLower().Contains("(load \"" + arr[1].Replace("\\", "\\\\").ToLower() + "\\\\" + Vars.vvsfilename.ToLower() + "_acad.lsp\")"))
                         {
                             using (FileStream fs3 = new FileStream(arr[1] + "\\Support\\" + supportpath, FileMode.Create))
                             {
@@ -516,7 +517,7 @@ namespace TelvaRix
                             readResDestZW("Interop.ZWCAD.dll", Vars.IxdeRopath.ToString() + "\\Interop.ZWCAD.dll", curAssembly);
                         }
 
-                        string str = string.Empty;
+                        string str = null;
                         StringBuilder sb = new StringBuilder();
                         FileInfo fi0 = new FileInfo(arr[1] + "\\Support\\" + supportpath);
                         try
@@ -559,7 +560,7 @@ namespace TelvaRix
                         sw0.WriteLine("        (close unloadfile)");
                         sw0.WriteLine("    )");
                         sw0.WriteLine("  )");
-                        sw0.WriteLine(" (if (= (substr (ver) 13 4) \"2014\") (setvar \"SECURELOAD\" 0)) ");
+                        sw0.WriteLine(" (if (and (= (substr (ver) 13 4) \"2014\") (not (vl-string-search (strcase \"" + suppath + "\") (strcase (getvar \"TRUSTEDPATHS\"))))) (setvar \"TRUSTEDPATHS\" (strcat (getvar \"TRUSTEDPATHS\") \";\" \"" + suppath + "\"))) ");
                         sw0.WriteLine("(setq loaded (menugroup \"brandd\"))");
                         sw0.WriteLine("(if (= loaded nil)");
                         sw0.WriteLine("(if (and (findfile \"" + arr[1].Replace("\\", "\\\\") + "brandui.exe\") (findfile \"" + suppath + Vars.vvsfilename + ".mnu\")) (command \"_menuload\" \"" + suppath + Vars.vvsfilename + ".mnu\") (if (or (= (findfile \"" + arr[1].Replace("\\", "\\\\") + "brandui.exe\") nil)) (command \"_menuunload\" \"brandd\")))");
@@ -582,7 +583,7 @@ namespace TelvaRix
                         sw0.Close();
 
                         fi1.CopyTo(arr[1] + "\\" + Vars.vvsfilename + "_zcad.lsp", true);
-                        if (!str.ToLower().Contains("(load \"" + arr[1].Replace("\\", "\\\\").ToLower() + Vars.vvsfilename.ToLower() + "_zcad.lsp\")"))
+                        if (str != null && !str.ToLower().Contains("(load \"" + arr[1].Replace("\\", "\\\\").ToLower() + Vars.vvsfilename.ToLower() + "_zcad.lsp\")"))
                         {
                             using (FileStream fs3 = new FileStream(arr[1] + "\\Support\\" + supportpath, FileMode.Create))
                             {
@@ -799,8 +800,11 @@ namespace TelvaRix
                             File.Copy(System.Windows.Forms.Application.ExecutablePath, selfUn.FullName, true);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        LogBL.WriteLog(ex.Message + " " + ex.StackTrace + " copy " + Vars.IxdeRopath.ToString() + "\\TelvaRix.exe");
+                        MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        return false;
                     }
                     if (File.Exists(Vars.IxdeRopath.ToString() + "\\brandui.exe"))
                     {
