@@ -1287,7 +1287,8 @@ namespace TelvaRix
                     TelvaRix.Class.LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + "\\" + name + "...");
                     AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer: " + (new FileInfo(Vars.IxdeRopath.ToString() + @"\" + name).FullName));
 
-                    t = new Thread(() => SetProgressBarValue(uiprogress.progressBar1, ((c * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0));
+                    int progressIndex = c;
+                    t = new Thread(() => SetProgressBarValue(uiprogress.progressBar1, ((progressIndex * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0));
                     t.Start();
 
                     c++;
@@ -1318,7 +1319,7 @@ namespace TelvaRix
 
                     XmlDocument doc = new XmlDocument();
                     doc.Load(Vars.IxdeRopath.ToString() + @"\IxdeRoELUI.exe.config");
-                    doc.GetElementsByTagName("add")[0].Attributes["value"].Value = vals[1].ToLower().Contains("progecad") ? "icad" : "acad";
+                    doc.GetElementsByTagName("add")[0].Attributes["value"].Value = vals[2].ToLower().Contains("progecad") ? "icad" : "acad";
                     doc.GetElementsByTagName("add")[1].Attributes["value"].Value = Vars.IxdeRopath.ToString();
 
                     if (vals[2].ToLower().Contains("r16") || vals[2].ToLower().Contains("r17"))
@@ -1355,7 +1356,12 @@ namespace TelvaRix
                             System.IO.File.Copy(System.Windows.Forms.Application.ExecutablePath + ".config", fi.FullName + ".config", true);
                         }
                     }
-                    catch (Exception) { }
+                    catch (Exception exc)
+                    {
+                        TelvaRix.Class.LogBL.WriteLog(exc.Message + " " + exc.StackTrace + " copy " + Vars.IxdeRopath.ToString() + @"\TelvaRix.exe");
+                        System.Windows.MessageBox.Show("User might not have sufficient previleges. " + exc.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        return false;
+                    }
 
                 }
                 System.IO.File.Delete(Vars.IxdeRopath.ToString() + @"\IxdeRoRegisterEL.exe");
@@ -1404,7 +1410,8 @@ namespace TelvaRix
                     TelvaRix.Class.LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + @"\IxdeRoPDFWriter\" + name + "...");
                     AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer: " + (new FileInfo(Vars.IxdeRopath.ToString() + @"\IxdeRoPDFWriter\" + name).FullName));
 
-                    t = new Thread(() => SetProgressBarValue(uiprogress.progressBar1, ((c * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0));
+                    int progressIndex = c;
+                    t = new Thread(() => SetProgressBarValue(uiprogress.progressBar1, ((progressIndex * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0));
                     t.Start();
 
                     c++;
@@ -1422,7 +1429,8 @@ namespace TelvaRix
                     TelvaRix.Class.LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + @"\IxdeRoPDFWriter\Driver\" + name + "...");
                     AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer: " + (new FileInfo(Vars.IxdeRopath.ToString() + @"\IxdeRoPDFWriter\Driver\" + name).FullName));
 
-                    t = new Thread(() => SetProgressBarValue(uiprogress.progressBar1, ((c * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0));
+                    int progressIndex = c;
+                    t = new Thread(() => SetProgressBarValue(uiprogress.progressBar1, ((progressIndex * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0));
                     t.Start();
 
                     c++;
@@ -1441,7 +1449,8 @@ namespace TelvaRix
                     TelvaRix.Class.LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + @"\IxdeRoPDFWriter\Driver\X64\" + name + "...");
                     AppendToRichTextBox(uiprogress.richtbk_Progress, "Kopiera filer: " + (new FileInfo(Vars.IxdeRopath.ToString() + @"\IxdeRoPDFWriter\Driver\X64\" + name).FullName));
 
-                    t = new Thread(() => SetProgressBarValue(uiprogress.progressBar1, ((c * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0));
+                    int progressIndex = c;
+                    t = new Thread(() => SetProgressBarValue(uiprogress.progressBar1, ((progressIndex * 100.0) / (Files.Length + custpdffiles.Length + custpdffiles1.Length + custpdffiles2.Length)) * 1.0));
                     t.Start();
 
                     c++;
@@ -1522,9 +1531,10 @@ namespace TelvaRix
                 }
 
             }
+            System.IO.FileStream writestream = null;
             try
             {
-                System.IO.FileStream writestream = fi.OpenWrite();
+                writestream = fi.OpenWrite();
                 System.IO.Stream sourcestream = curAssembly.GetManifestResourceStream("TelvaRix.BranddirektLT." + fileName);
 
                 if (fileName.ToLower().EndsWith(".dwg") && sourcestream == null)
@@ -1548,6 +1558,8 @@ namespace TelvaRix
             }
             catch (Exception exc)
             {
+                if (writestream != null)
+                    writestream.Close();
                 MessageBox.Show("User might not have sufficient previleges. " + exc.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return;
             }
@@ -1588,9 +1600,10 @@ namespace TelvaRix
                 }
 
             }
+            System.IO.FileStream writestream = null;
             try
             {
-                System.IO.FileStream writestream = fi.OpenWrite();
+                writestream = fi.OpenWrite();
                 System.IO.Stream sourcestream = curAssembly.GetManifestResourceStream("TelvaRix.acad2015." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesread;
@@ -1603,6 +1616,8 @@ namespace TelvaRix
             }
             catch (Exception exc)
             {
+                if (writestream != null)
+                    writestream.Close();
                 MessageBox.Show("Inloggad användare saknar rättigheter för att utföra installation. " + exc.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -1640,9 +1655,10 @@ namespace TelvaRix
                 }
 
             }
+            System.IO.FileStream writestream = null;
             try
             {
-                System.IO.FileStream writestream = fi.OpenWrite();
+                writestream = fi.OpenWrite();
                 System.IO.Stream sourcestream = curAssembly.GetManifestResourceStream("TelvaRix.acad2017." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesread;
@@ -1655,6 +1671,8 @@ namespace TelvaRix
             }
             catch (Exception exc)
             {
+                if (writestream != null)
+                    writestream.Close();
                 MessageBox.Show("Inloggad användare saknar rättigheter för att utföra installation. " + exc.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -1692,9 +1710,10 @@ namespace TelvaRix
                 }
 
             }
+            System.IO.FileStream writestream = null;
             try
             {
-                System.IO.FileStream writestream = fi.OpenWrite();
+                writestream = fi.OpenWrite();
                 System.IO.Stream sourcestream = curAssembly.GetManifestResourceStream(fileName);
                 byte[] buffer = new byte[4096];
                 int bytesread;
@@ -1707,6 +1726,8 @@ namespace TelvaRix
             }
             catch (Exception exc)
             {
+                if (writestream != null)
+                    writestream.Close();
                 MessageBox.Show("User might not have sufficient previleges. " + exc.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -1743,9 +1764,10 @@ namespace TelvaRix
                 }
 
             }
+            System.IO.FileStream writestream = null;
             try
             {
-                System.IO.FileStream writestream = fi.OpenWrite();
+                writestream = fi.OpenWrite();
                 System.IO.Stream sourcestream = curAssembly.GetManifestResourceStream("TelvaRix.BranddirektLT." + fileName);
 
                 byte[] buffer = new byte[4096];
@@ -1759,6 +1781,8 @@ namespace TelvaRix
             }
             catch (Exception exc)
             {
+                if (writestream != null)
+                    writestream.Close();
                 MessageBox.Show("User might not have sufficient previleges. " + exc.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -1792,9 +1816,10 @@ namespace TelvaRix
                 }
 
             }
+            System.IO.FileStream writestream = null;
             try
             {
-                System.IO.FileStream writestream = fi.OpenWrite();
+                writestream = fi.OpenWrite();
                 System.IO.Stream sourcestream = curAssembly.GetManifestResourceStream("TelvaRix.IxdeRoPDFWriter." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesread;
@@ -1807,6 +1832,8 @@ namespace TelvaRix
             }
             catch (Exception exc)
             {
+                if (writestream != null)
+                    writestream.Close();
                 MessageBox.Show("User might not have sufficient previleges. " + exc.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -1839,9 +1866,10 @@ namespace TelvaRix
                 }
 
             }
+            System.IO.FileStream writestream = null;
             try
             {
-                System.IO.FileStream writestream = fi.OpenWrite();
+                writestream = fi.OpenWrite();
                 System.IO.Stream sourcestream = curAssembly.GetManifestResourceStream("TelvaRix.IxdeRoPDFWriter.Driver." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesread;
@@ -1854,6 +1882,8 @@ namespace TelvaRix
             }
             catch (Exception exc)
             {
+                if (writestream != null)
+                    writestream.Close();
                 MessageBox.Show("User might not have sufficient previleges. " + exc.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -1886,9 +1916,10 @@ namespace TelvaRix
                 }
 
             }
+            System.IO.FileStream writestream = null;
             try
             {
-                System.IO.FileStream writestream = fi.OpenWrite();
+                writestream = fi.OpenWrite();
                 System.IO.Stream sourcestream = curAssembly.GetManifestResourceStream("TelvaRix.IxdeRoPDFWriter.Driver.X64." + fileName);
                 byte[] buffer = new byte[4096];
                 int bytesread;
@@ -1901,6 +1932,8 @@ namespace TelvaRix
             }
             catch (Exception exc)
             {
+                if (writestream != null)
+                    writestream.Close();
                 MessageBox.Show("User might not have sufficient previleges. " + exc.Message, Vars.vvsdirektVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
@@ -2370,11 +2403,11 @@ namespace TelvaRix
             try
             {
                 RegistryKey rk = Registry.CurrentUser;
-                RegistryKey sk1 = rk.CreateSubKey(Vars.HKEY_CURRENT_USER_SETTINGS);
+                RegistryKey sk1 = rk.OpenSubKey(Vars.HKEY_CURRENT_USER_SETTINGS, true);
                 if (sk1 == null)
                     return true;
                 else
-                    sk1.DeleteValue(KeyName);
+                    using (sk1) sk1.DeleteValue(KeyName);
                 return true;
             }
             catch (System.Exception e)

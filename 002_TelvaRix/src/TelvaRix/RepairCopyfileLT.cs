@@ -1220,7 +1220,8 @@ namespace TelvaRix
                     th = new Thread(() => UpdateProgress(progresslbl, "Kopiera filer: " + fileName + "..."));
                     th.Start();
                     LogBL.WriteLog("Kopiera filer: " + Vars.IxdeRopath.ToString() + "\\" + fileName + "...");
-                    th = new Thread(() => SetProgressBarValue(progressbar, count * 100.0 / Files.Length * 1.0));
+                    var progressIndex = count;
+                    th = new Thread(() => SetProgressBarValue(progressbar, progressIndex * 100.0 / Files.Length * 1.0));
                     th.Start();
                     count += 1;
                 }
@@ -1243,7 +1244,7 @@ namespace TelvaRix
                     File.Copy(Vars.IxdeRopath.ToString() + "\\isocp2.shx", file1[1] + "\\Fonts\\isocp2.shx", true);
                     XmlDocument doc = new XmlDocument();
                     doc.Load(Vars.IxdeRopath.ToString() + "\\IxdeRoELUI.exe.config");
-                    doc.GetElementsByTagName("add")[0].Attributes["value"].Value = file1[1].ToLower().Contains("progecad") ? "icad" : "acad";                    
+                    doc.GetElementsByTagName("add")[0].Attributes["value"].Value = file1[2].ToLower().Contains("progecad") ? "icad" : "acad";                    
                     doc.GetElementsByTagName("add")[1].Attributes["value"].Value = Vars.IxdeRopath.ToString();
                     if (file1[2].ToLower().Contains("r16") || file1[2].ToLower().Contains("r17"))
                         doc.GetElementsByTagName("add")[2].Attributes["value"].Value = "2012";
@@ -1268,7 +1269,6 @@ namespace TelvaRix
                     File.Copy(Vars.IxdeRopath.ToString() + "\\eiutility.dll", file1[1] + "\\eiutility.dll", true);
                     File.Copy(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "UI.exe.config", file1[1] + "\\" + Vars.vvsfilename + "UI.exe.config", true);
                     File.Copy(Vars.IxdeRopath.ToString() + "\\" + Vars.vvsfilename + "UI.exe", file1[1] + "\\" + Vars.vvsfilename + "UI.exe", true);
-                    File.Delete(Vars.IxdeRopath.ToString() + "\\IxdeRoRegisterEL.exe");
                     //Copy Setup To Installtion Path
                     try
                     {
@@ -1279,10 +1279,14 @@ namespace TelvaRix
                             File.Copy(System.Windows.Forms.Application.ExecutablePath + ".config", fInfo.FullName + ".config", true);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        LogBL.WriteLog(ex.Message + " " + ex.StackTrace + " copy " + Vars.IxdeRopath.ToString() + "\\TelvaRix.exe");
+                        System.Windows.MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+                        return false;
                     }
                 }
+                File.Delete(Vars.IxdeRopath.ToString() + "\\IxdeRoRegisterEL.exe");
                 //ctp dosyaları kopyalanıyor
 
                 for (int i = 0; i < Vars.PrintStyleFolder.Count; i++)
@@ -1373,9 +1377,10 @@ namespace TelvaRix
                     return;
                 }
             }
+            FileStream fs = null;
             try
             {
-                FileStream fs = f.OpenWrite();
+                fs = f.OpenWrite();
                 Stream res = curAssembly.GetManifestResourceStream("TelvaRix.BranddirektLT." + fileName);
                 if (fileName.ToLower().EndsWith(".dwg") && res == null)
                 {
@@ -1397,6 +1402,8 @@ namespace TelvaRix
             }
             catch (Exception ex)
             {
+                if (fs != null)
+                    fs.Close();
                 System.Windows.MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
                 return;
             }
@@ -1436,9 +1443,10 @@ namespace TelvaRix
                     return;
                 }
             }
+            FileStream fs = null;
             try
             {
-                FileStream fs = f.OpenWrite();
+                fs = f.OpenWrite();
                 Stream res = curAssembly.GetManifestResourceStream("TelvaRix.acad2015." + fileName);
                 byte[] b = new byte[4096];
                 int i;
@@ -1451,6 +1459,8 @@ namespace TelvaRix
             }
             catch (Exception ex)
             {
+                if (fs != null)
+                    fs.Close();
                 System.Windows.MessageBox.Show("Inloggad användare saknar rättigheter för att utföra installation. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
             }
         }
@@ -1487,9 +1497,10 @@ namespace TelvaRix
                     return;
                 }
             }
+            FileStream fs = null;
             try
             {
-                FileStream fs = f.OpenWrite();
+                fs = f.OpenWrite();
                 Stream res = curAssembly.GetManifestResourceStream("TelvaRix.acad2017." + fileName);
                 byte[] b = new byte[4096];
                 int i;
@@ -1502,6 +1513,8 @@ namespace TelvaRix
             }
             catch (Exception ex)
             {
+                if (fs != null)
+                    fs.Close();
                 System.Windows.MessageBox.Show("Inloggad användare saknar rättigheter för att utföra installation. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
             }
         }
@@ -1539,9 +1552,10 @@ namespace TelvaRix
                     return;
                 }
             }
+            FileStream fs = null;
             try
             {
-                FileStream fs = f.OpenWrite();
+                fs = f.OpenWrite();
                 Stream res = curAssembly.GetManifestResourceStream(fileName);
                 byte[] b = new byte[4096];
                 int i;
@@ -1554,6 +1568,8 @@ namespace TelvaRix
             }
             catch (Exception ex)
             {
+                if (fs != null)
+                    fs.Close();
                 System.Windows.MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
             }
         }
@@ -1591,9 +1607,10 @@ namespace TelvaRix
                     return;
                 }
             }
+            FileStream fs = null;
             try
             {
-                FileStream fs = f.OpenWrite();
+                fs = f.OpenWrite();
                 Stream res = curAssembly.GetManifestResourceStream("TelvaRix.BranddirektLT." + fileName);
                 byte[] b = new byte[4096];
                 int i;
@@ -1606,6 +1623,8 @@ namespace TelvaRix
             }
             catch (Exception ex)
             {
+                if (fs != null)
+                    fs.Close();
                 System.Windows.MessageBox.Show("User might not have sufficient previleges. " + ex.Message, Vars.vvsdirektVersion, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
             }
         }
@@ -1698,9 +1717,9 @@ namespace TelvaRix
             try
             {
                 RegistryKey myKey = Registry.CurrentUser;
-                RegistryKey subKey = myKey.CreateSubKey(Vars.HKEY_CURRENT_USER_SETTINGS);
+                RegistryKey subKey = myKey.OpenSubKey(Vars.HKEY_CURRENT_USER_SETTINGS, true);
                 if (subKey == null) return true;
-                subKey.DeleteValue(KeyName);
+                using (subKey) subKey.DeleteValue(KeyName);
                 return true;
             }
             catch (Exception ex)
