@@ -58,9 +58,10 @@ namespace TelvaRix.Class
                 chkFile.Directory.Create();
             }
 
+            FileStream curFile = null;
             try
             {
-                FileStream curFile = chkFile.OpenWrite();
+                curFile = chkFile.OpenWrite();
 
                 Stream curStream = curAssembly.GetManifestResourceStream("TelvaRix.BranddirektLT." + fileName);
 
@@ -77,6 +78,8 @@ namespace TelvaRix.Class
             }
             catch (Exception e1)
             {
+                if (curFile != null)
+                    curFile.Close();
             }
         }
 
