@@ -52,5 +52,21 @@ namespace TelvaRix.Tests
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\SlipsCAD LT");
             Directory.Delete(dir, true);
         }
+
+        // The install's profile pass puts a per-user path relative to the profile whatever its case, and an entry
+        // that only ends in appdata does not stop the rewrite of the whole value.
+        [Fact]
+        public void InstallProfilePassRewritesAppDataPaths()
+        {
+            string key = @"Software\SlipsCAD\R18";
+            RFunct.WriteValue(Registry.CurrentUser, key + @"\Profiles\p\General", "ACAD", @"C:\Users\x\AppData\Roaming\s;C:\x\appdata");
+            Vars.IsRepairMode = InstallMode.Install;
+            Vars.IxdeRopath = @"D:\DB";
+
+            typeof(Regfun).GetMethod("doAllprofilesAdmin", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { key });
+
+            Assert.Equal(@"D:\DB;%USERPROFILE%\AppData\Roaming\s;C:\x\appdata", RFunct.ReadValue(Registry.CurrentUser, key + @"\Profiles\p\General", "ACAD"));
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\SlipsCAD");
+        }
     }
 }

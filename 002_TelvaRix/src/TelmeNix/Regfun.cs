@@ -653,13 +653,13 @@ namespace TelmeNix
                         foreach (string array_Str in array_Settings)
                         {
                             configST = array_Str;
-                            // The match is case-sensitive lowercase "appdata". A per-user path is
+                            // The match ignores case. A per-user path is
                             // rewritten relative to the profile, e.g.
                             // "C:\Users\x\appdata\roaming\y" becomes
                             // "%USERPROFILE%\appdata\roaming\y".
-                            if (configST.Contains("\\appdata\\"))
+                            if (configST.ToLower().Contains("\\appdata\\"))
                             {
-                                configST = "%USERPROFILE%" + configST.Substring(configST.IndexOf("\\appdata\\"));
+                                configST = "%USERPROFILE%" + configST.Substring(configST.ToLower().IndexOf("\\appdata\\"));
                             }
 
                             if (!configST.ToUpper().Contains(GblVal.Productcaption[GblVal.filename].ToString().ToUpper()))
@@ -712,9 +712,9 @@ namespace TelmeNix
                                 foreach (string array_Str in array_Settings)
                                 {
                                     configST = array_Str;
-                                    if (configST.Contains("appdata"))
+                                    if (configST.ToLower().Contains("\\appdata\\"))
                                     {
-                                        configST = "%USERPROFILE%" + configST.Substring(configST.IndexOf("\\appdata\\"));
+                                        configST = "%USERPROFILE%" + configST.Substring(configST.ToLower().IndexOf("\\appdata\\"));
                                     }
 
                                     if (!configST.ToUpper().Contains(GblVal.Productcaption[GblVal.filename].ToString().ToUpper()))
@@ -941,9 +941,9 @@ namespace TelmeNix
                         foreach (string array_Str in array_Settings)
                         {
                             configST = array_Str;
-                            if (configST.Contains("\\appdata\\"))
+                            if (configST.ToLower().Contains("\\appdata\\"))
                             {
-                                configST = "%USERPROFILE%" + configST.Substring(configST.IndexOf("\\appdata\\"));
+                                configST = "%USERPROFILE%" + configST.Substring(configST.ToLower().IndexOf("\\appdata\\"));
                             }
 
                             if (!configST.ToUpper().Contains(GblVal.Productcaption[GblVal.filename].ToString().ToUpper()))
@@ -992,9 +992,9 @@ namespace TelmeNix
                                 foreach (string array_Str in array_Settings)
                                 {
                                     configST = array_Str;
-                                    if (configST.Contains("appdata"))
+                                    if (configST.ToLower().Contains("\\appdata\\"))
                                     {
-                                        configST = "%USERPROFILE%" + configST.Substring(configST.IndexOf("\\appdata\\"));
+                                        configST = "%USERPROFILE%" + configST.Substring(configST.ToLower().IndexOf("\\appdata\\"));
                                     }
 
                                     if (!configST.ToUpper().Contains(GblVal.Productcaption[GblVal.filename].ToString().ToUpper()))

@@ -519,14 +519,11 @@ namespace TelvaRix
                         foreach (var cp in curCadPath)
                         {
                             curPath = cp;
-                            // The match is case-sensitive on "appdata", but IndexOf(@"\appdata\")
-                            // also needs the backslashes. An entry like "C:\Users\x\AppData\..."
-                            // is left as is, while "...appdata" with no "\appdata\" makes IndexOf
-                            // return -1 and Substring throw. That throw stops rewriting this whole
-                            // value.
-                            if (curPath.Contains("appdata"))
+                            // The match ignores case and needs "\appdata\", the text IndexOf looks for.
+                            // An entry like "C:\Users\x\AppData\..." is rewritten too.
+                            if (curPath.ToLower().Contains(@"\appdata\"))
                             {
-                                curPath = "%USERPROFILE%" + curPath.Substring(curPath.IndexOf(@"\appdata\"));
+                                curPath = "%USERPROFILE%" + curPath.Substring(curPath.ToLower().IndexOf(@"\appdata\"));
                             }
                             
                             // Every entry that already contains the brand caption, in any case, is
@@ -587,9 +584,9 @@ namespace TelvaRix
                                 foreach (var cp in curCadPath)
                                 {
                                     curPath = cp;
-                                    if (curPath.Contains("appdata"))
+                                    if (curPath.ToLower().Contains(@"\appdata\"))
                                     {
-                                        curPath = "%USERPROFILE%" + curPath.Substring(curPath.IndexOf(@"\appdata\"));
+                                        curPath = "%USERPROFILE%" + curPath.Substring(curPath.ToLower().IndexOf(@"\appdata\"));
                                     }
 
                                     if (!curPath.ToUpper().Contains(Vars.brandcaption.ToUpper()))
@@ -840,9 +837,9 @@ namespace TelvaRix
                         foreach (var cp in curCadPath)
                         {
                             curPath = cp;
-                            if (curPath.Contains("appdata"))
+                            if (curPath.ToLower().Contains(@"\appdata\"))
                             {
-                                curPath = "%USERPROFILE%" + curPath.Substring(curPath.IndexOf(@"\appdata\"));
+                                curPath = "%USERPROFILE%" + curPath.Substring(curPath.ToLower().IndexOf(@"\appdata\"));
                             }
                             if (!curPath.ToUpper().Contains(Vars.brandcaption.ToUpper()))
                             {
@@ -890,9 +887,9 @@ namespace TelvaRix
                                 foreach (var cp in curCadPath)
                                 {
                                     curPath = cp;
-                                    if (curPath.Contains("appdata"))
+                                    if (curPath.ToLower().Contains(@"\appdata\"))
                                     {
-                                        curPath = "%USERPROFILE%" + curPath.Substring(curPath.IndexOf(@"\appdata\"));
+                                        curPath = "%USERPROFILE%" + curPath.Substring(curPath.ToLower().IndexOf(@"\appdata\"));
                                     }
 
                                     if (!curPath.ToUpper().Contains(Vars.brandcaption.ToUpper()))

@@ -1454,9 +1454,9 @@ namespace DordeZa
                         foreach (string item7 in searcharr)
                         {
                             pathitem = item7;
-                            if (pathitem.Contains("appdata"))
+                            if (pathitem.ToLower().Contains("\\appdata\\"))
                             {
-                                pathitem = "%USERPROFILE%" + pathitem.Substring(pathitem.IndexOf("\\appdata\\"));
+                                pathitem = "%USERPROFILE%" + pathitem.Substring(pathitem.ToLower().IndexOf("\\appdata\\"));
                             }
                             if (!pathitem.ToUpper().Contains(GblVal.productcaption.ToUpper()))
                             {
@@ -1489,9 +1489,9 @@ namespace DordeZa
                                 foreach (string item7 in searcharr)
                                 {
                                     pathitem = item7;
-                                    if (pathitem.Contains("appdata"))
+                                    if (pathitem.ToLower().Contains("\\appdata\\"))
                                     {
-                                        pathitem = "%USERPROFILE%" + pathitem.Substring(pathitem.IndexOf("\\appdata\\"));
+                                        pathitem = "%USERPROFILE%" + pathitem.Substring(pathitem.ToLower().IndexOf("\\appdata\\"));
                                     }
                                     if (!pathitem.ToUpper().Contains(GblVal.productcaption.ToUpper()))
                                     {
