@@ -305,9 +305,8 @@ namespace TelvaRix
                         {
                             fi.Delete();
                         }
-                        // The lambda captures the fileindex variable itself, not its current
-                        // value. The bar shows whatever fileindex holds when that thread runs.
-                        Thread progress_thread = new Thread(() => this.SetProgressBarValue(progressBar1, fileindex * 100.0 / filescount * 1.0));
+                        int progressIndex = fileindex;
+                        Thread progress_thread = new Thread(() => this.SetProgressBarValue(progressBar1, progressIndex * 100.0 / filescount * 1.0));
                         progress_thread.Start();
                         fileindex++;
 
@@ -378,7 +377,8 @@ namespace TelvaRix
                             {
                                 faFile.Delete();
                             }
-                            Thread progress_thread = new Thread(() => this.SetProgressBarValue(progressBar1, fileindex * 100.0 / filescount * 1.0));
+                            int progressIndex = fileindex;
+                            Thread progress_thread = new Thread(() => this.SetProgressBarValue(progressBar1, progressIndex * 100.0 / filescount * 1.0));
                             progress_thread.Start();
                             fileindex++;
 
