@@ -409,7 +409,7 @@ namespace TelvaRix
         /// </summary>
         private static void doAllprofilesLocalUsers(string[] list, string strUser, string keyName)
         {
-            string rValue;
+            string rValue = null;
             string cadPath;
             string profileKeyName;
             string templatePathpath = string.Empty;
@@ -509,9 +509,9 @@ namespace TelvaRix
 
                     try
                     {
-                        // If the value is missing, ReadValue is expected to give null and Split
-                        // throws. In this pass the error is shown to the user, while
-                        // doAllprofilesAdmin swallows it silently.
+                        // If the value is missing, ReadValue gives null and Split throws. The value
+                        // is then skipped silently, as doAllprofilesAdmin does; any other
+                        // error is shown to the user.
                         rValue = RFunct.ReadValue(Registry.Users, profileKeyName, cadPath);
                         var curCadPath = rValue.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                         var curDataPath = "";
@@ -545,6 +545,7 @@ namespace TelvaRix
                     }
                     catch (Exception ex)
                     {
+                        if (rValue != null)
                             MessageBox.Show(ex.Message + " " + ex.StackTrace, Vars.brandcaption);
                     }
 
