@@ -222,8 +222,7 @@ namespace TelvaRix
 
             try
             {
-                string text = user.GetValue(keyName).ToString();
-                return text;
+                return user.GetValue(keyName).ToString();
             }
             catch
             {

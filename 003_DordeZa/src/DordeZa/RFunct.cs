@@ -163,8 +163,7 @@ namespace DordeZa
             }
             try
             {
-                String val = readFromSubKey.GetValue(keyName).ToString();
-                return val;
+                return readFromSubKey.GetValue(keyName).ToString();
             }
             catch
             {

@@ -207,8 +207,7 @@ namespace TelvaRix
 
             try
             {
-                string val = sub.GetValue(keyName).ToString();
-                return val;
+                return sub.GetValue(keyName).ToString();
             }
             catch
             {
