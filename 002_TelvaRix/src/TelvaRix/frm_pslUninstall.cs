@@ -25,7 +25,7 @@ namespace TelvaRix
             
            using (frmYesNo _frmYesNo = new frmYesNo())
             {
-                dialogResult = _frmYesNo.ShowDialog(MainWindow.getInstance().dockPanel1);
+                _frmYesNo.ShowDialog(MainWindow.getInstance().dockPanel1);
             }
             
             // Uninstalling goes on only when dialogResult equals Yes.
