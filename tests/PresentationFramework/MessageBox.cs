@@ -1,7 +1,8 @@
 /*
  * Test-only stand-in for WPF's MessageBox (PresentationFramework, which Mono lacks), so that the
  * setup's non-WPF methods whose error paths show a WPF box can run under Mono in the tests. It
- * writes the text to the console and answers OK. Nothing outside tests/ uses it.
+ * writes the text to the console and answers OK. ProgressBar is only the type the cleanup's
+ * signature names. Nothing outside tests/ uses it.
  */
 namespace System.Windows
 {
@@ -17,4 +18,9 @@ namespace System.Windows
             return MessageBoxResult.OK;
         }
     }
+}
+
+namespace System.Windows.Controls
+{
+    public class ProgressBar { }
 }

@@ -113,6 +113,11 @@ namespace TelvaRix.Tests
             Assert.Null(Registry.LocalMachine.OpenSubKey(hidden + "{E668335F-7CF8-4F4A-8C0E-AB8F387F81DB}"));
             Assert.NotNull(Registry.LocalMachine.OpenSubKey(hidden + "{BE97B0EB-C301-4563-BAF6-F1974BB95E32}"));
             Assert.Null(Registry.CurrentUser.OpenSubKey("Software\\Autodesk\\AutoCAD LT\\R24\\FixedProfile\\General").GetValue("EPROFILELT"));
+
+            // run again through button1_Click, with the CAD program and files closed: no install is left
+            TelmeNix.GblVal.IsCADClosed = TelmeNix.GblVal.IsFilesClosed = true;
+            cleanup.dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            Assert.Null(typeof(TelmeNix.frmMain).GetMethod("button1_Click").Invoke(cleanup, new object[] { null, version }));
         }
     }
 }

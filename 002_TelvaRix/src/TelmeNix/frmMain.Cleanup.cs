@@ -16,8 +16,9 @@ namespace TelmeNix
     {
         /// <summary>
         /// Runs the automatic cleanup for the version passed in "input". It returns the
-        /// installation folder path, or null when the CAD application or its files are not marked
-        /// closed. It returns an empty string when the version is empty.
+        /// installation folder path, or null when no install folder is found or the CAD
+        /// application or its files are not marked closed. It returns an empty string when the
+        /// version is empty.
         /// </summary>
         public string button1_Click(System.Windows.Controls.ProgressBar uiprogress,string input)
         {
@@ -176,7 +177,7 @@ namespace TelmeNix
                 {
                     appendlog("remove files " + eadd.Message + "  " + eadd.StackTrace);
                 }
-                if (b == true && GblVal.IsFilesClosed == true && GblVal.IsCADClosed == true)
+                if (b == true && ixderodir != null && GblVal.IsFilesClosed == true && GblVal.IsCADClosed == true)
                 {
                     // The folder is probed with a throwaway file before anything is deleted.
                     if (IsDirectoryWritable(ixderodir.FullName))
@@ -195,7 +196,7 @@ namespace TelmeNix
                   thsleep = new Thread(delegate() { SetProgressBarValue(uiprogress, 100); });
                 thsleep.Start();
               
-                return this.ixderodir.FullName;
+                return this.ixderodir?.FullName;
             }
             else
             {
