@@ -833,8 +833,12 @@ namespace TelvaRix
             }
 
 
-            // If no registry entry is found, RunStatement is null and the FileInfo constructor
-            // throws ArgumentNullException.
+            // With no registry entry there is nothing to repair, as in UpdateUninstallLabel.
+            if (RunStatement == null)
+            {
+                EnvironmentExit("Error: Saknar installations LOG fil. Reparation misslyckades.");
+                return;
+            }
             Vars.RepairPath = new FileInfo(RunStatement).Directory.FullName;
 
             Vars.IsRepairMode = InstallMode.Repair;
