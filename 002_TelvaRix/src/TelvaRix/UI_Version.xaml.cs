@@ -193,10 +193,6 @@ namespace TelvaRix
 
                 }
             }
-            // This overwrites every CanInstall value set above, so Next is always enabled once the
-            // check finishes.
-            Vars.CanInstall = true;
-
             Vars.CheckUserRightsIsCompleted = true;
             // CheckUserRightsIsCompleted is set before the button update is queued, so it can read
             // true while Next is still disabled.
