@@ -155,6 +155,17 @@ namespace psluninst
             ArrayList strUsers;
             strUsers = GetUsers();
             if (strUsers.Count <= 0) return;
+            // RegLoadKey and RegUnLoadKey need the restore and backup privileges enabled.
+            int token = 0;
+            TOKEN_PRIVILEGES privileges = new TOKEN_PRIVILEGES();
+            privileges.PrivilegeCount = 1;
+            privileges.Attributes = SE_PRIVILEGE_ENABLED;
+            OpenProcessToken(GetCurrentProcess(), TOKEN_ADJUST_PRIVILEGES | TOKEN_QUERY, ref token);
+            foreach (string privilege in new string[] { SE_RESTORE_NAME, SE_BACKUP_NAME })
+            {
+                LookupPrivilegeValue(null, privilege, ref privileges.Luid);
+                AdjustTokenPrivileges(token, 0, ref privileges, 0, 0, 0);
+            }
             foreach (string strUser in strUsers)
             {
                 try

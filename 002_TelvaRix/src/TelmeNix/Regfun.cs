@@ -25,9 +25,9 @@ namespace TelmeNix
         }
 
         public struct TOKEN_PRIVILEGES {
+            public int PrivilegeCount;
             public LUID Luid;
             public int Attributes;
-            public int PrivilegeCount;
         }
 
         #endregion
@@ -416,7 +416,7 @@ namespace TelmeNix
         }
         /// <summary>
         /// Cleans the current user first, always under the native (non-Wow6432Node) key. After that
-        /// it loads and cleans each hive under HKEY_USERS.
+        /// it loads and cleans the hive of each profile in the machine's ProfileList.
         /// </summary>
         private static void doAllprofiles(string keyName)
         {
@@ -425,23 +425,36 @@ namespace TelmeNix
             else
             { doAllprofilesAdmin(keyName); }
 
-            RegistryKey usersKey = Registry.Users;
-            string[] usersKeyNames = usersKey.GetSubKeyNames();
+            // Each profile's SID names its hive under HKEY_USERS, where a signed-in user's hive is
+            // loaded already.
+            string profileList = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\ProfileList";
+            string[] usersKeyNames = RFunct.ReadSubKeys(Registry.LocalMachine, profileList);
 
-            if (usersKeyNames.Length == 0)
+            if (usersKeyNames == null || usersKeyNames.Length == 0)
                 return;
+
+            // RegLoadKey and RegUnLoadKey need the restore and backup privileges enabled.
+            int token = 0;
+            TOKEN_PRIVILEGES privileges = new TOKEN_PRIVILEGES();
+            privileges.PrivilegeCount = 1;
+            privileges.Attributes = SE_PRIVILEGE_ENABLED;
+            OpenProcessToken(GetCurrentProcess(), TOKEN_ADJUST_PRIVILEGES | TOKEN_QUERY, ref token);
+            foreach (string privilege in new string[] { SE_RESTORE_NAME, SE_BACKUP_NAME })
+            {
+                LookupPrivilegeValue(null, privilege, ref privileges.Luid);
+                AdjustTokenPrivileges(token, 0, ref privileges, 0, 0, 0);
+            }
 
             foreach (string strUser in usersKeyNames)
             {
+                bool loaded = false;
                 try
                 {
-                    // The hive file path comes from this user's desktop path, with the current
-                    // user name swapped for strUser and "Desktop" removed, e.g.
-                    // "C:\Users\me\Desktop" becomes "C:\Users\" + strUser + "\ntuser.dat".
-                    RegLoadKey(HKEY_USERS,
+                    // The hive file is ntuser.dat in the folder the ProfileList gives the SID. A
+                    // hive that is loaded already does not load again.
+                    loaded = RegLoadKey(HKEY_USERS,
                         strUser,
-                        Environment.GetFolderPath(
-                        Environment.SpecialFolder.Desktop).Replace(Environment.UserName, strUser).Replace("Desktop", "") + @"ntuser.dat");
+                        Environment.ExpandEnvironmentVariables(RFunct.ReadValue(Registry.LocalMachine, profileList + @"\" + strUser, "ProfileImagePath")) + @"\ntuser.dat") == 0;
                 }
                 catch (Exception userExp)
                 {
@@ -468,9 +481,9 @@ namespace TelmeNix
                     }
                 }
 
-                // Unloads the hive on every pass, so a hive this method loaded is not left
-                // mounted.
-                RegUnLoadKey(HKEY_USERS, strUser);
+                // Unloads only a hive this method loaded, so it is not left mounted.
+                if (loaded)
+                    RegUnLoadKey(HKEY_USERS, strUser);
             }
                    
 
