@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Reflection;
 using System.ComponentModel;
+using System.Configuration;
 using System.Threading;
 using System.Xml;
 using TelvaRix.Class;
@@ -436,7 +437,7 @@ namespace TelvaRix
 
         private void loginbutton_Click(object sender, RoutedEventArgs e)
         {
-            if (txtUsername.Text == "IxdeRo" && txtPassword.Password == "YOUR_ADMIN_PASSWORD")
+            if (txtUsername.Text == ConfigurationManager.AppSettings["AdminUserName"] && txtPassword.Password == ConfigurationManager.AppSettings["AdminPassword"])
             {
                 lblValidation.Content = string.Empty;
                 alluninstallbuttons.Visibility = Visibility.Visible;
@@ -501,11 +502,11 @@ namespace TelvaRix
                 }
             }
 
-            else if (txtUsername.Text != "IxdeRo" && txtPassword.Password == "YOUR_ADMIN_PASSWORD")
+            else if (txtUsername.Text != ConfigurationManager.AppSettings["AdminUserName"] && txtPassword.Password == ConfigurationManager.AppSettings["AdminPassword"])
             {
                 lblValidation.Content = "Invalid UserName";
             }
-            else if (txtPassword.Password != "YOUR_ADMIN_PASSWORD" && txtUsername.Text == "IxdeRo")
+            else if (txtPassword.Password != ConfigurationManager.AppSettings["AdminPassword"] && txtUsername.Text == ConfigurationManager.AppSettings["AdminUserName"])
             {
                 lblValidation.Content = "Invalid Password";
             }
@@ -533,7 +534,7 @@ namespace TelvaRix
 
         private void txtUsername_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (txtUsername.Text != "IxdeRo")
+            if (txtUsername.Text != ConfigurationManager.AppSettings["AdminUserName"])
             {
                 lblValidation.Content = "Invalid UserName";
                 e.Handled = false;
